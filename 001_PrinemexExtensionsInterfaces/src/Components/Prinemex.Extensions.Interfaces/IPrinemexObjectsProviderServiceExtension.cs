@@ -1,0 +1,10 @@
+using System.IO;
+
+namespace Prinemex.WebService.Extensions
+{
+    public interface IPrinemexObjectsProviderServiceExtension : IServiceExtension
+    {
+        FileStream GetStream(long docID);
+        string GetFileSystemPath(long docID);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Indexing
+{
+	public interface IIndexingDetails
+	{
+		bool IndexEventRequired { get; set; }
+	}
+}

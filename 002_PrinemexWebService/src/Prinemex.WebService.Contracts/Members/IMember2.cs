@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Members
+{
+  public interface IMember2 : IMember
+  {
+    bool HasAdminAccess { get; set; }
+  }
+}

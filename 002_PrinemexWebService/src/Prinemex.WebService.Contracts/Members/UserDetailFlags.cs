@@ -1,0 +1,12 @@
+using System;
+
+namespace Prinemex.WebService.Members
+{
+	[Flags]
+	public enum UserDetailFlags
+	{
+		Default = 0,
+
+		IncludeObjectStatus = 1
+	}
+}

@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.ObjectTypes.IndexMask
+{
+	public enum EIndexMaskModes
+	{
+		Default = 0,
+		Indexing = 1,
+		Searching = 2
+	}
+}

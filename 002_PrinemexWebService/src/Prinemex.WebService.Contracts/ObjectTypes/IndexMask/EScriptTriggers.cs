@@ -1,0 +1,10 @@
+namespace Prinemex.WebService.ObjectTypes.IndexMask
+{
+  public enum EScriptTriggers
+  {
+    OnClick = 1,
+    OnFocus = 2,
+    OnBlur = 4,
+    OnChange = 8
+  }
+}

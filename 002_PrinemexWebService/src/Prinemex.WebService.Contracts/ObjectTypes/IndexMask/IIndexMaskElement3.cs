@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.ObjectTypes.IndexMask
+{
+  public interface IIndexMaskElement3 : IIndexMaskElement2
+  {
+    EAutofillBehaviors AutofillBehavior { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+using Prinemex.WebService.Indexing;
+
+namespace Prinemex.WebService.Response
+{
+	public interface IItemResponseContainer2 : IItemResponseContainer
+	{
+		IIndexingDetails IndexingDetails { get; set; }
+	}
+}

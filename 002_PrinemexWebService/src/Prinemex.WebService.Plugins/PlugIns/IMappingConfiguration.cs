@@ -1,0 +1,9 @@
+using AutoMapper;
+
+namespace Prinemex.WebService.PlugIns
+{
+	public interface IMappingConfiguration
+	{
+		void ConfigureMappings(IMapperConfiguration config);
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+using Prinemex.WebService.Common;
+
+namespace Prinemex.WebService.PlugIns
+{
+	public interface IPlugInController : IControllerBase
+	{
+		Version RequiredMinServerVersion { get; }
+	}
+}

@@ -1,0 +1,9 @@
+using Microsoft.Practices.Unity;
+
+namespace Prinemex.WebService.PlugIns
+{
+	public interface IServiceRegistrator
+	{
+		void RegisterServices(IUnityContainer container);
+	}
+}

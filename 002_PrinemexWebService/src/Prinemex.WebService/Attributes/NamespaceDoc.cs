@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Attributes
+{
+    internal class NamespaceDoc
+    {
+    }
+}

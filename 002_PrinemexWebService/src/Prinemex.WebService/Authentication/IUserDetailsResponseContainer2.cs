@@ -1,0 +1,9 @@
+using System;
+
+namespace Prinemex.WebService.Authentication
+{
+    public interface IUserDetailsResponseContainer2 : IUserDetailsResponseContainer
+    {
+        String Domain { get; set; }
+    }
+}

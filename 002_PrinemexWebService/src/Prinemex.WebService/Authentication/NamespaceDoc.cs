@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Authentication
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Binary
+{
+    class NamespaceDoc
+    {
+    }
+}

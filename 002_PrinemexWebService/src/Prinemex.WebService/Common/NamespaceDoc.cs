@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Common
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Errors
+{
+    internal class NamespaceDoc
+    {
+    }
+}

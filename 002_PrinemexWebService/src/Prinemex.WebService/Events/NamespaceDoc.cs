@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Events
+{
+    class NamespaceDoc
+    {
+    }
+}

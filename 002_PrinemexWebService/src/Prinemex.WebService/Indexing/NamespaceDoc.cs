@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Indexing
+{
+    class NamespaceDoc
+    {
+    }
+}

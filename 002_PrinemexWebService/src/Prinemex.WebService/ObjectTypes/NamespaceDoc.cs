@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.ObjectTypes
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.PlugIns
+{
+    class NamespaceDoc
+    {
+    }
+}

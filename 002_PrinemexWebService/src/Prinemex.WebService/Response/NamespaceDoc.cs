@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Response
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Search
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Prinemex.WebService.Response
+{
+    [DataContract]
+    public enum ResponseDetailsType
+    {
+        [EnumMember]
+        Always,
+        [EnumMember]
+        Failed,
+        [EnumMember]
+        Succeeded,
+        [EnumMember]
+        None
+    }
+}

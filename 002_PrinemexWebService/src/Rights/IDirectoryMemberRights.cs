@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Rights
+{
+    public interface IDirectoryMemberRights : IMemberRights
+    {
+        DirectoryRights Rights { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Rights
+{
+    public interface IFileMemberRights : IMemberRights
+    {
+        FileRights Rights { get; set; }
+    }
+}

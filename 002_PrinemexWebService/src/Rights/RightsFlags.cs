@@ -1,0 +1,11 @@
+namespace Prinemex.WebService.Rights
+{
+    public enum RightsFlags
+    {
+        NoRights = 0,
+        RequestingUser = 1,
+        AllUsers = 2,
+        AllGroups = 4,
+        AllMembers = 6
+    }
+}

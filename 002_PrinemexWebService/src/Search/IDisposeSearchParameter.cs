@@ -1,0 +1,10 @@
+using System;
+using Prinemex.WebService.Common;
+
+namespace Prinemex.WebService.Search
+{
+    public interface IDisposeSearchParameter : IParameterBase
+    {
+        Guid ResultId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Search
+{
+    public interface ISearchParameters3 : ISearchParameters2
+    {
+        int Timeout { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Search
+{
+    public interface IWildcardHandler
+    {
+        string HandleWildcards(string expression);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.SystemDetails
+{
+    public interface ISystemDetails2 : ISystemDetails
+    {
+        string DefaultDomain { get; set; }
+    }
+}

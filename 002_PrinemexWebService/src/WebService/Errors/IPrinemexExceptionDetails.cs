@@ -1,0 +1,10 @@
+using Prinemex.WebService.Objects;
+
+namespace Prinemex.WebService.Errors
+{
+	public interface IPrinemexExceptionDetails
+	{
+		ErrorCodes ErrorCode { get; set; }
+		IWSObjectIdentity ObjectIdentity { get; set; }
+	}
+}

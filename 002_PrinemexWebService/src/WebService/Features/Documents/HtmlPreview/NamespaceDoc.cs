@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Documents.HtmlPreview
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using AutoMapper;
+
+namespace Prinemex.WebService.Mapping
+{
+	public interface IMappingManager
+  {
+    MapperConfiguration MapperConfig { get; }
+    IMapper Mapper { get; }
+  }
+}

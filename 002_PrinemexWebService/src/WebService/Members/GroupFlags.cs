@@ -1,0 +1,17 @@
+using System;
+
+namespace Prinemex.WebService.Members
+{
+  [Flags]
+  public enum GroupFlags
+  {
+    Default = 0,
+
+    IncludeAllMembers = 1,
+    ExcludeIndirectMembers = 2,
+	  BypassCache = 4,
+	 
+	  FetchInactiveMembers = 8,
+
+	}
+}

@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Common
+{
+	using System;
+
+	public interface ICloneable<T>
+	{
+		T Clone();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Common
+{
+	using Prinemex.WebService.Response;
+
+	public interface IDeleteParameter : IItemParameter
+	{
+		ResponseDetailsType ResponseDetails { get; set; }
+	}
+}

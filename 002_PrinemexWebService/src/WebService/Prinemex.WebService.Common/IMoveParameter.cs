@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Common
+{
+	using Prinemex.WebService.Response;
+
+	public interface IMoveParameter : ISourceTargetParameter
+	{
+		ResponseDetailsType ResponseDetails { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+namespace Prinemex.WebService.Directories
+{
+	using System;
+	using System.Runtime.Serialization;
+
+	[DataContract]
+	[Flags]
+	public enum SubObjectFlags
+	{
+		[EnumMember]
+		None = 0x0001,
+		[EnumMember]
+		IncludePreVersions = 0x0002,
+		[EnumMember]
+		Recursive = 0x0004
+	}
+}

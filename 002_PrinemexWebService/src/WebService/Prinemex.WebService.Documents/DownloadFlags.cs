@@ -1,0 +1,15 @@
+namespace Prinemex.WebService.Documents
+{
+	using System.Runtime.Serialization;
+
+	[DataContract]
+	[System.Flags]
+	public enum DownloadFlags
+	{
+		[EnumMember]
+		Default = 0x00000000,
+
+		[EnumMember]
+		Checkout = 0x00000001
+	}
+}

@@ -1,0 +1,17 @@
+namespace Prinemex.WebService.Documents.HtmlPreview
+{
+	using System.Runtime.Serialization;
+
+	[DataContract]
+	public enum GraphicType
+	{
+		[EnumMember]
+		Undefined = 0,
+		[EnumMember]
+		Jpeg = 1,
+		[EnumMember]
+		Gif = 2,
+		[EnumMember]
+		Png = 3
+	}
+}

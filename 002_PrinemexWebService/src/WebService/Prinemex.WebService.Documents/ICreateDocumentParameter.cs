@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Documents
+{
+	using Prinemex.WebService.Common;
+
+	public interface ICreateDocumentParameter : ICreationParameter
+	{
+		bool CreateFolder { get; set; }
+	}
+}

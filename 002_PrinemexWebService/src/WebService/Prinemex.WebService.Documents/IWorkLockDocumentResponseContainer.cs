@@ -1,0 +1,10 @@
+namespace Prinemex.WebService.Documents
+{
+	using Prinemex.WebService.Objects;
+	using Prinemex.WebService.Response;
+
+	public interface IWorkLockDocumentResponseContainer : IItemResponseContainer
+	{
+		IWSObjectIdentity ItemIdentity { get; set; }
+	}
+}

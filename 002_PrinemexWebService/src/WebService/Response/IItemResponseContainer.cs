@@ -1,0 +1,9 @@
+using Prinemex.WebService.Objects;
+
+namespace Prinemex.WebService.Response
+{
+	public interface IItemResponseContainer : IResponseContainer
+	{
+		IWSObject Item { get; set; }
+  }
+}

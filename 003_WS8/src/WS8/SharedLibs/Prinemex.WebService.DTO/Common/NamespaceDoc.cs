@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Common.DTO
+{
+    /// <summary>
+    /// This DocumentationNamespace class provides namespace level documentation only.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

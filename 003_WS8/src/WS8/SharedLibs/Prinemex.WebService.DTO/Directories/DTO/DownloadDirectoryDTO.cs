@@ -1,0 +1,26 @@
+#region
+
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+
+using Prinemex.WebService.Common.DTO;
+
+#endregion
+
+namespace Prinemex.WebService.Directories.DTO
+{
+    [DataContract]
+    public class DownloadDirectoryDTO
+    {
+        #region Public Properties
+
+        [DataMember]
+        [Required]
+        public IdLocationNameIdentityDTO Item { get; set; }
+
+        [DataMember]
+        public string Filename { get; set; }
+
+        #endregion
+    }
+}

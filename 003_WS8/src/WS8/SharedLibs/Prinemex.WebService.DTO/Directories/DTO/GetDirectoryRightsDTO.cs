@@ -1,0 +1,19 @@
+#region
+
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+
+using Prinemex.WebService.Common.DTO;
+
+#endregion
+
+namespace Prinemex.WebService.Directories.DTO
+{
+    [DataContract]
+    public class GetDirectoryRightsDTO
+    {
+        [DataMember]
+        [Required]
+        public IdLocationNameIdentityDTO Item { get; set; }
+    }
+}

@@ -1,0 +1,31 @@
+#region
+
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+
+using Prinemex.WebService.Common.DTO;
+using Prinemex.WebService.Response;
+
+#endregion
+
+namespace Prinemex.WebService.Documents.DTO
+{
+    [DataContract]
+    public class CopyDocumentDTO
+    {
+        [DataMember]
+        [Required]
+        public IdLocationNameIdentityDTO Item { get; set; }
+
+        [DataMember]
+        [Required]
+        public IdLocationNameEntityIdentityDTO Target { get; set; }
+
+        [DataMember]
+        public CopyDocumentFlags Flags { get; set; }
+
+        [DataMember]
+        public ResponseDetailsType ResponseDetails { get; set; }
+    }
+}

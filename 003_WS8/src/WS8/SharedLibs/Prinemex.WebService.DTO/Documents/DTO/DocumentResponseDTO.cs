@@ -1,0 +1,30 @@
+#region
+
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+
+using Prinemex.WebService.Attributes.DTO;
+using Prinemex.WebService.Common.DTO;
+using Prinemex.WebService.ObjectTypes.DTO;
+
+#endregion
+
+namespace Prinemex.WebService.Documents.DTO
+{
+    [DataContract]
+    public class DocumentResponseDTO : IdLocationNameEntityIdentityResponseDTO
+    {
+        [DataMember]
+        public Collection<AttributeResponseDTO> Attributes { get; set; }
+
+        #region Public Properties
+
+        [DataMember]
+        public ObjectTypeIdentityDTO ObjectType { get; set; }
+
+        [DataMember]
+        public IdLocationNameIdentityResponseDTO ParentPrinemexObject { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,34 @@
+using System.Runtime.Serialization;
+using System.ComponentModel.DataAnnotations;
+
+using Prinemex.WebService.Common.DTO;
+using Prinemex.WebService.Members.DTO;
+
+namespace Prinemex.WebService.Rights.DTO
+{
+    /// <summary>
+    /// Returns the granted rights of a file member
+    /// </summary>
+    [DataContract]
+    public class FileMemberRightsResponseDTO 
+    {
+        public FileMemberRightsResponseDTO()
+            : base()
+        {
+            this.Member = new MemberResponseDTO();
+        }
+        /// <summary>
+        /// Id, MemberType, and Name to identify the prinemex member.
+        /// </summary>
+        [DataMember]
+        [Required()]
+        public MemberResponseDTO Member { get; set; }
+
+        /// <summary>
+        /// Rights privilege enumeration.
+        /// </summary>
+        [DataMember]
+        [Required()]
+        public FileRightsDTO Rights { get; set; }
+    }
+}

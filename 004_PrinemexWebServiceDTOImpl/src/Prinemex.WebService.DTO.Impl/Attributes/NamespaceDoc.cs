@@ -1,0 +1,10 @@
+namespace Prinemex.WebService.Attributes.DTO.Impl
+{
+	/// <summary>
+	/// Documents the <see cref="NamespaceDoc"/> class.
+	/// </summary>
+	// ReSharper disable once ClassNeverInstantiated.Global
+	internal class NamespaceDoc
+	{
+	}
+}

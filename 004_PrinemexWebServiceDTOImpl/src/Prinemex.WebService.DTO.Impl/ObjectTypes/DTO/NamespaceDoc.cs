@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.ObjectTypes.DTO.Impl
+{
+	internal class NamespaceDoc
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Validation.DTO.Impl
+{
+	internal class NamespaceDoc
+	{
+	}
+}

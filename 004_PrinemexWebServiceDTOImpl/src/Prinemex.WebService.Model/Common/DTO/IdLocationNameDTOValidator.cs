@@ -1,0 +1,23 @@
+namespace Prinemex.WebService.Common.DTO.Impl
+{
+    using FluentValidation;
+
+    using Prinemex.WebService.Validation.DTO.Impl;
+
+    public class IdLocationNameDTOValidator : BaseValidator<IdLocationNameIdentityDTO>
+    {
+        public IdLocationNameDTOValidator()
+        {
+            When(model => model.Id <= 0, () =>
+            {
+                RuleFor(model => model.Name).NotEmpty();
+                RuleFor(model => model.Location).NotEmpty();
+            });
+
+            RuleFor(model => model.Id)
+                .GreaterThan(0)
+                .When(model => string.IsNullOrEmpty(model.Location) || string.IsNullOrEmpty(model.Name))
+                .WithMessage("'Id' must be set, when 'Location' and 'Name' are not set.");
+        }
+    }
+}

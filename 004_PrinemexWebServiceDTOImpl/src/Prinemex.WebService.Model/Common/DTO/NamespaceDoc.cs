@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Common.DTO.Impl
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Documents.HtmlPreview.DTO.Impl
+{
+    /// <summary>
+    /// Namespace documentation.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

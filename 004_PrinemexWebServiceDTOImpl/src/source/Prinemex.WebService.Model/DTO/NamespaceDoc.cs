@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.DTO.Impl
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.IdentityModel.Tokens;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
+using System.Threading;
+using System.Security.Principal;
+using Prinemex.WebService.Attributes;
+using Prinemex.WebService.Authentication;
+using Prinemex.WebService.Authentication.Impl;
+using Prinemex.WebService.Connection.Impl;
+using Prinemex.WebService.Context.Impl;
+using Prinemex.WebService.Exceptions;
+using Prinemex.WebService.Logging;
+
+namespace Prinemex.WebService.WCF.Hosting.IIS.Authentication
+{
+    public class AuthenticationCallContextInitializer : ICallContextInitializer
+    {
+        private ILogging _logger;
+
+        public AuthenticationCallContextInitializer(ILogging logger)
+        {
+            _logger = logger;
+        }
+
+        public object BeforeInvoke(InstanceContext instanceContext, IClientChannel channel, System.ServiceModel.Channels.Message message)
+        {
+            var context = OperationContext.Current;
+            if (context == null)
+            {
+                return null;
+            }
+
+            var securityContext = context.ServiceSecurityContext;
+            if (securityContext == null)
+            {
+                return null;
+            }
+
+            var windowsIdentity = securityContext.WindowsIdentity;
+            if (windowsIdentity == null)
+            {
+                return null;
+            }
+
+            IAuthenticationContext authContext = AuthenticationContext.Current;
+
+            // we try to get a valid authentication context.
+            // if any authorization (anonymous, prinemex- or windows-authentication) is failed,
+            // an error should be thrown!
+            if (authContext == null || !authContext.IsAuthenticated)
+            {
+                authContext = TryWindowsAuthentication(windowsIdentity);
+                if (authContext != null && authContext.IsAuthenticated)
+                {
+                    Thread.CurrentPrincipal = new GenericPrincipal(windowsIdentity, null);
+                    AuthenticationContext.Current.LoginCredentials = authContext.LoginCredentials;
+                    AuthenticationContext.Current.AuthenticationMode = EAuthenticationModes.WindowsAuthentication;
+                    AuthenticationContext.Current.IsAuthenticated = authContext.IsAuthenticated;
+                    AuthenticationContext.Current.PrinemexServer = authContext.PrinemexServer;
+                }
+            }
+            // if there is no valid context, throw error
+            if (authContext == null || !authContext.IsAuthenticated)
+            {
+                throw new SecurityTokenException("Unknown Authentication-Error");
+            }
+
+            string actionName = string.Empty;
+            if (context.IncomingMessageHeaders != null && !string.IsNullOrEmpty(context.IncomingMessageHeaders.Action))
+            {
+                actionName = context.IncomingMessageHeaders.Action;
+            }
+
+            // the authorization has finished now
+            string userName = string.Empty;
+            if (authContext != null && authContext.LoginCredentials != null)
+            {
+                userName = authContext.LoginCredentials.GetDownLevelLogonName();
+            }
+            string logMessage = string.Empty;
+            if (!string.IsNullOrEmpty(userName))
+            {
+                logMessage += string.Format("The user '{0}' has requested the controller action: '{1}", userName, actionName);
+            }
+
+            if (!string.IsNullOrEmpty(logMessage))
+            {
+                _logger.Write(logMessage, LogLevel.Trace);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Tries to login in prinemex with the given windows-identity
+        /// </summary>
+        /// <param name="windowsIdentity"></param>
+        /// <returns></returns>
+        private IAuthenticationContext TryWindowsAuthentication(WindowsIdentity windowsIdentity)
+        {
+            IAuthenticationContext authCtx = new AuthenticationContext();
+            if (windowsIdentity.AuthenticationType != null)
+            {
+                var windowsAuthType = windowsIdentity.AuthenticationType.ToLower();
+                /// BasicAuthentication uses this kind and this is a very uncritical authentication mode
+                if (windowsAuthType.Equals("negotiate") ||
+                    windowsAuthType.Equals("kerberos") ||
+                    windowsAuthType.Equals("ntlm"))
+                {
+                    // provide values to use prinemex.connection from here
+
+                    authCtx.AuthenticationMode = EAuthenticationModes.WindowsAuthentication;
+                    authCtx.LoginCredentials.Name = windowsIdentity.Name;
+                    authCtx.LoginCredentials.WMServer = ServiceContext.PrinemexServer;
+                    authCtx.PrinemexServer = ServiceContext.PrinemexServer;
+                    //Provided with windows-Authentication, because it is requried by some authentication logic
+                    //It does not contain any real authentication information.
+                    authCtx.IdentityToken = windowsIdentity.Token.ToInt32();
+                }
+
+                //REAL LOGIN ATTEMPT AT the PRINEMEX FILESERVER and remember IsAuthenticated in AuthenticationContext!
+                try
+                { 
+                    //PrinemexConnectionManager.GetPrinemexConnection() -- automatically updates IsAuthenticated
+                    if (((Prinemex.WebService.Connection.Impl.Connection)PrinemexConnectionManager.GetPrinemexConnection(authCtx)).LoggedIn)
+                    {
+                        //only signal for not requiring subsequent authentication
+                        authCtx.IsAuthenticated = true;
+                    }
+                }
+                catch (Exception wbe)
+                {
+                    //returned value of "authCtx" of GetPrinemexConnection-Method is only valid if authentication succeeded, because the internal login
+                    //attempt at prinemex-fileserver sets the authentication information and signals via a boolean flag inside authCtx if the authentication attempt succeeded
+                    //thus here, if execution reaches this catch-block, authCtx is not valid!
+                    var errMsg = AuthenticationHelper.GetAuthenticationErrorMessage(wbe);
+                    _logger.Write(errMsg, LogLevel.Error);
+                }
+            }
+            return authCtx;
+        }
+
+        public void AfterInvoke(object correlationState)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.WCF.Hosting.IIS.Configuration
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.Practices.Unity;
+using Prinemex.WebService.WCF.Service;
+
+namespace Prinemex.WebService.WCF.Hosting.IIS.DI.Controllers
+{
+	public class BinaryController
+	{
+    }
+}

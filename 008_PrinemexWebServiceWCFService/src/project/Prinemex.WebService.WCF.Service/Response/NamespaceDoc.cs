@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.WCF.Service.Response
+{
+  internal class NamespaceDoc
+  {
+  }
+}

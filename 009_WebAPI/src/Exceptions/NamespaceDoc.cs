@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.WebAPI.Exceptions
+{
+    /// <summary>
+    /// the web service exceptions.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

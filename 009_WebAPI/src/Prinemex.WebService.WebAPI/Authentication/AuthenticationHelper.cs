@@ -1,0 +1,30 @@
+using System;
+using System.Net;
+
+namespace Prinemex.WebService.WebAPI.Authentication
+{
+  public class AuthenticationHelper
+  {
+    public static HttpStatusCode GetHttpStatusErrorCode(Exception exception)
+    {
+      if (exception == null)
+        return HttpStatusCode.OK;
+      if (exception.HResult == -2147215988)
+        return HttpStatusCode.Forbidden;
+      if (exception.HResult == -2147023570)
+        return HttpStatusCode.Unauthorized;
+      return exception.HResult == -2147215992 ? HttpStatusCode.ServiceUnavailable : HttpStatusCode.InternalServerError;
+    }
+
+    public static string GetAuthenticationErrorMessage(Exception exception)
+    {
+      if (exception == null)
+        return string.Empty;
+      if (exception.HResult == -2147215988)
+        return string.Format("Connection failed: Maximum number of licenses reached.");
+      if (exception.HResult == -2147023570)
+        return string.Format("Connection failed: Invalid user.");
+      return exception.HResult == -2147215992 ? string.Format("Connection to the server failed.") : exception.Message;
+    }
+  }
+}

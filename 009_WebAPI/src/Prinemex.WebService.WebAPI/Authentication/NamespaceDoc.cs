@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.WebAPI.Authentication
+{
+  internal class NamespaceDoc
+  {
+  }
+}

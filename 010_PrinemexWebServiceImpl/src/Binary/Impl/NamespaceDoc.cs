@@ -1,0 +1,9 @@
+using System.Runtime.CompilerServices;
+
+namespace Prinemex.WebService.Binary.Impl
+{
+    [CompilerGenerated]
+    class NamespaceDoc
+    {
+    }
+}

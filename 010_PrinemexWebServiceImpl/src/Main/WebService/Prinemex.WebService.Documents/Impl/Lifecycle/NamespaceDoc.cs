@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Documents.Impl.Lifecycle
+{
+    internal class NamespaceDoc
+    {
+    }
+}

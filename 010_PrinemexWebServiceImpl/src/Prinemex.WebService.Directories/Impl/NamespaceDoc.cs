@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Directories.Impl
+{
+	/// <summary>
+	/// Namespace description.
+	/// </summary>
+	internal class NamespaceDoc
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Prinemex.WebService.Documents.Impl
+{
+    class NamespaceDoc
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Prinemex.WebService.Documents.Impl
+{
+    public class UpdateDocumentParameter2 : UpdateDocumentParameter, IUpdateDocumentParameter2
+    {
+        #region IUpdateDocumentParameter
+
+        public bool AllowIntermediateSave { get; set; }
+
+        #endregion
+    }
+}

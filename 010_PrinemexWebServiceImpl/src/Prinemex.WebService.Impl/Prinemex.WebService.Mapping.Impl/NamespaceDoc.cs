@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Mapping.Impl
+{
+    internal class NamespaceDoc
+    {
+    }
+}

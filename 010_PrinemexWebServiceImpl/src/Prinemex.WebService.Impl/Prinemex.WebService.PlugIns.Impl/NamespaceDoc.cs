@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.PlugIns.Impl
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Prinemex.WebService.Common.Impl;
+
+namespace Prinemex.WebService.Rights.Impl
+{
+    public class GetFileRightsParameter : ItemParameter, IGetFileRightsParameter
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace Prinemex.WebService.Rights.Impl
+{
+    public class InheritableFileMemberRights : FileMemberRights, IInheritableFileMemberRights
+    {
+        #region IMemberRights implementation
+
+        /// <summary>
+        /// Konvertiert die Rechteflags in WSAccessRights.
+        /// </summary>
+        /// <returns>Konvertierte Rechte als WSAccessRights.</returns>
+        public override WSAccessRights ConvertToWSAccessRights()
+        {
+            return base.ConvertToWSAccessRights() | WSAccessRights.InheritableFilePermission;
+        }
+
+        #endregion
+    }
+}

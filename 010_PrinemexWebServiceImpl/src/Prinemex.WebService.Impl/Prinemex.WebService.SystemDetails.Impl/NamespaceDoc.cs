@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.SystemDetails.Impl
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Context.Impl
+{
+    internal class NamespaceDoc
+    {
+        public NamespaceDoc()
+        {
+        }
+    }
+}

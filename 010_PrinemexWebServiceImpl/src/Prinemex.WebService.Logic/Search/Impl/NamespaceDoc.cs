@@ -1,0 +1,9 @@
+namespace Prinemex.WebService.Search.Impl
+{
+    internal class NamespaceDoc
+    {
+        public NamespaceDoc()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Prinemex.WebService.Connection.Impl
+{
+	/// <summary>
+	/// Namespace description.
+	/// </summary>
+	internal class NamespaceDoc
+	{
+
+	}
+}

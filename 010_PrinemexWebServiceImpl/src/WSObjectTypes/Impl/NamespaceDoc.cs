@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.ObjectTypes.Impl
+{
+  class NamespaceDoc
+  {
+  }
+}

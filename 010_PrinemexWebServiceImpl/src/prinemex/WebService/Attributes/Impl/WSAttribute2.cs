@@ -1,0 +1,106 @@
+namespace Prinemex.WebService.Attributes.Impl
+{
+    using System.Runtime.Serialization;
+
+    using Microsoft.Practices.Unity;
+
+    /// <summary>
+    /// Struktur "Attribut".
+    /// </summary>
+    [DataContract]
+    public class WSAttribute2 : WSAttribute, IWSAttribute2
+    {
+        #region Underlying Fields
+
+        /// <summary>
+        /// Holt diensetigen Datentyp, der auf Dienstebene gültig ist.
+        /// </summary>
+        private WSValueType? underlyingType;
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Holt diensetigen Datentyp, der auf Dienstebene gültig ist.
+        /// </summary>
+        [DataMember]
+        public WSValueType? UnderlyingType
+        {
+            get
+            {
+                return this.underlyingType;
+            }
+
+            set
+            {
+                this.underlyingType = value;
+                if(this.underlyingType != null)
+                {
+                    this.AdjustCurrentValueByType((WSValueType)this.underlyingType);
+                }
+            }
+        }
+        #endregion
+
+        #region Constructors and Destructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WSAttribute"/> class. 
+        /// </summary>
+        [InjectionConstructor]
+        public WSAttribute2()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WSAttribute"/> class. 
+        /// Diiese Instanz wird mit Werten initialisiert.
+        ///             </summary>
+        ///             <param name="name">Name des Attributs im prinemex-Schema.</param><param name="value">Wert des Attributs.</param>
+        public WSAttribute2(string name, object value)
+            : this(name, name, value, WSValueType.String, false)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WSAttribute"/> class. Diiese Instanz
+        ///         wird mit Werten initialisiert.
+        ///               
+        ///         </summary>
+        ///
+        ///         <param name="value">Wert des Attributs.</param><param name="type">Datentyp des Attributs.</param>
+        public WSAttribute2(object value, WSValueType type)
+            : this(string.Empty, string.Empty, value, type, false)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WSAttribute"/> class. Diiese Instanz
+        ///         wird mit Werten initialisiert.
+        ///               
+        ///         </summary>
+        ///
+        ///         <param name="name">Name des Attributs im prinemex-Schema.</param><param name="value">Wert des Attributs.</param><param name="type">Datentyp des Attributs.
+        ///                 </param>
+        public WSAttribute2(string name, object value, WSValueType type)
+            : this(name, name, value, type, false)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WSAttribute"/> class. Diiese Instanz
+        ///         wird mit Werten initialisiert.
+        ///               
+        ///         </summary>
+        ///
+        ///         <param name="name">Name des Attributs im prinemex-Schema.</param><param name="displayname">Anzeigename des Attributs im prinemex-Schema.</param><param name="value">Wert des Attributs.</param>
+        /// <param name="type">Datentyp des Attributs.</param>
+        /// <param name="isSystem">Gibt an, ob es sich um ein systemattribut handelt oder nicht.
+        ///                 </param>
+        public WSAttribute2(string name, string displayname, object value, WSValueType type, bool isSystem)
+            : base(name, displayname, value, type, isSystem)
+        {
+        }
+        #endregion
+    }
+}

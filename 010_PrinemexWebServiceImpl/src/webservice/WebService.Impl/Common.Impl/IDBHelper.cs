@@ -1,0 +1,14 @@
+using System.Collections.Concurrent;
+using Microsoft.Practices.Unity;
+using Prinemex.Database;
+using PRINEMEXLib;
+
+
+namespace Prinemex.WebService.Common.Impl
+{
+    public interface IDBHelper
+    {
+        DatabaseManagementSystem GetDatabaseManagementSystemInfo();
+        string GetWildcard();
+    }
+}
