@@ -2,7 +2,7 @@ using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.Globalization;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Common.Impl;
 using Prinemex.WebService.Configuration;
 using Prinemex.WebService.Connection;

@@ -1,5 +1,5 @@
 using FluentValidation;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace Prinemex.WebService.WebAPI.DI

@@ -6,7 +6,7 @@ using System.Net.Http;
 using System.Reflection;
 using System.Web.Http;
 using System.Web.Http.Dispatcher;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Logging.Impl;
 using Prinemex.WebService.Mapping;

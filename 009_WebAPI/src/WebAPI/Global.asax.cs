@@ -13,7 +13,7 @@ using System.Web.Http.Dependencies;
 using AutoMapper;
 using FluentValidation;
 using FluentValidation.WebApi;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Caching;
 using Prinemex.WebService.Configuration;
 using Prinemex.WebService.Connection;

@@ -4,6 +4,6 @@ namespace Prinemex.WebService.PlugIns
 {
 	public interface IMappingConfiguration
 	{
-		void ConfigureMappings(IMapperConfiguration config);
+		void ConfigureMappings(IMapperConfigurationExpression config);
 	}
 }

@@ -4,7 +4,7 @@ namespace Prinemex.WebService.Mapping
 {
 	public interface IMappingManager
   {
-    MapperConfiguration MapperConfig { get; }
+    AutoMapper.Configuration.MapperConfigurationExpression MapperConfig { get; }
     IMapper Mapper { get; }
   }
 }

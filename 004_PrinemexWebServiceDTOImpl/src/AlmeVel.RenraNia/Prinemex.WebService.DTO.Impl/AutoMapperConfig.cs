@@ -51,7 +51,7 @@ using Prinemex.WebService.Directories;
 using Prinemex.WebService.Directories.DTO;
 using Prinemex.WebService.SystemDetails;
 using Prinemex.WebService.SystemDetails.DTO;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.I18N;
 using Prinemex.WebService.I18N.DTO;
 using Prinemex.WebService.ObjectTypes.DTO.Impl;
@@ -61,7 +61,7 @@ namespace Prinemex.WebService.DTO.Impl
     public static class AutoMapperConfig
     {
         public static void ConfigureMappings(
-            IMapperConfiguration mapperConfig)
+            IMapperConfigurationExpression mapperConfig)
         {
             if (mapperConfig == null)
             {

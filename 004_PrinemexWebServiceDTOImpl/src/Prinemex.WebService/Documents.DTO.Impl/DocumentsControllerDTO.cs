@@ -234,7 +234,7 @@ namespace Prinemex.WebService.Documents.DTO.Impl
         /// <returns>archive response</returns>
         public DocumentResponseContainerDTO Archive(DocumentItemContainerDTO parameter)
         {
-            var serviceParameter = this.mappingManager.MapperConfig.CreateMapper().Map<IItemParameter>(parameter);
+            var serviceParameter = this.mappingManager.Mapper.Map<IItemParameter>(parameter);
             return this.MapResult<IItemResponseContainer, DocumentResponseContainerDTO>(this.documentsController.Archive(serviceParameter));
         }
 
@@ -258,7 +258,7 @@ namespace Prinemex.WebService.Documents.DTO.Impl
         /// </returns>
         public Collection<DocumentResponseContainerDTO> GetVersions(DocumentItemContainerDTO parameter)
         {
-            var serviceParameter = this.mappingManager.MapperConfig.CreateMapper().Map<IItemParameter>(parameter);
+            var serviceParameter = this.mappingManager.Mapper.Map<IItemParameter>(parameter);
             return this.MapResult(this.documentsController.GetVersions(serviceParameter));
         }
 
@@ -282,7 +282,7 @@ namespace Prinemex.WebService.Documents.DTO.Impl
         /// <returns>history response container</returns>
         public HistoryResponseContainerDTO GetHistory(DocumentItemContainerDTO parameter)
         {
-            var serviceParameter = this.mappingManager.MapperConfig.CreateMapper().Map<IItemParameter>(parameter);
+            var serviceParameter = this.mappingManager.Mapper.Map<IItemParameter>(parameter);
             return this.mappingManager.Mapper.Map<HistoryResponseContainerDTO>(this.documentsController.GetHistory(serviceParameter));
         }
 
@@ -295,7 +295,7 @@ namespace Prinemex.WebService.Documents.DTO.Impl
         /// </returns>
         public HistoryResponseContainerDTO AddHistoryEntry(HistoryItemContainerDTO parameter)
         {
-            var serviceParameter = this.mappingManager.MapperConfig.CreateMapper().Map<IHistoryItemParameter>(parameter);
+            var serviceParameter = this.mappingManager.Mapper.Map<IHistoryItemParameter>(parameter);
             return this.mappingManager.Mapper.Map<HistoryResponseContainerDTO>(this.documentsController.AddHistoryEntry(serviceParameter));
         }
 

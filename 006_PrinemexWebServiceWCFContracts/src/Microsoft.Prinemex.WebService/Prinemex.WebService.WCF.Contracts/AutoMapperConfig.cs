@@ -10,7 +10,7 @@ namespace Prinemex.WebService.WCF.Contracts
 {
     public static class AutoMapperConfig
     {
-        public static void ConfigureMappings(IMapperConfiguration mapperConfig)
+        public static void ConfigureMappings(IMapperConfigurationExpression mapperConfig)
         {
             if (mapperConfig == null) return;
 

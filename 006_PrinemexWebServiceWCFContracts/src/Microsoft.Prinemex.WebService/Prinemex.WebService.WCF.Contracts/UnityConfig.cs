@@ -1,6 +1,6 @@
 using System.Reflection;
 using FluentValidation;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Prinemex.WebService.WCF.Contracts
 {

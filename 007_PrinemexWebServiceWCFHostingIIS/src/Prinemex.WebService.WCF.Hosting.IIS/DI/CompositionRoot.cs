@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using System.ServiceModel;
 using Prinemex.WebService.Impl.DI;
 using Prinemex.WebService.Configuration;

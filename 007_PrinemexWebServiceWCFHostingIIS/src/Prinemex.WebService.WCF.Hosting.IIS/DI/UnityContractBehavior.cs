@@ -1,7 +1,7 @@
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.DI
 {

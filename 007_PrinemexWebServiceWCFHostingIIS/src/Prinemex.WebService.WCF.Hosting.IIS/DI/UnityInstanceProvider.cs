@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Logging.Impl;
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.DI

@@ -2,7 +2,7 @@ using System.ServiceModel;
 using System.ServiceModel.Dispatcher;
 using FluentValidation;
 using FluentValidation.Results;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Text;
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.Validation

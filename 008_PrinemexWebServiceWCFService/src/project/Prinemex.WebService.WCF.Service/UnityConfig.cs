@@ -1,6 +1,6 @@
 namespace Prinemex.WebService.WCF.Service
 {
-  using Microsoft.Practices.Unity;
+  using Unity;
 
   using Prinemex.WebService.WCF.Contracts.Authentication;
   using Prinemex.WebService.WCF.Contracts.Attributes;

@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Resolution;
 using System.Net.Http;
 using Prinemex.WebService.Authentication.JwtAuthentication;
 using Prinemex.WebService.WebAPI.Authentication.JwtAuthentication;

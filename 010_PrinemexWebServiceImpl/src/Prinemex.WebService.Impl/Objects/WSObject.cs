@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Attributes;
 
 namespace Prinemex.WebService.Objects.Impl

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Prinemex.WebService.Attributes;
 using Prinemex.WebService.Objects;

@@ -1,8 +1,9 @@
 using System;
 
 using AutoMapper;
+using AutoMapper.Configuration;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Prinemex.WebService.Logging.Impl;
 
@@ -13,7 +14,8 @@ namespace Prinemex.WebService.Mapping.Impl
     /// </summary>
     public class MappingManager : IMappingManager
     {
-        private MapperConfiguration _mapperConfig = null;
+        private readonly MapperConfigurationExpression _mapperConfig = new MapperConfigurationExpression();
+        private MapperConfiguration _configuration = null;
         private readonly IUnityContainer _container = null;
 
         /// <summary>
@@ -24,7 +26,7 @@ namespace Prinemex.WebService.Mapping.Impl
         {
             _container = container;
 
-            _mapperConfig = new MapperConfiguration(cfg =>
+            var cfg = _mapperConfig;
             {
                 cfg.AllowNullCollections = true;
                 cfg.ConstructServicesUsing(t =>
@@ -47,13 +49,13 @@ namespace Prinemex.WebService.Mapping.Impl
 
                         return returnValue;
                     });
-            });
+            }
         }
 
         /// <summary>
         /// MapperConfiguration von der eigenen Map-Konfiguration.
         /// </summary>
-        public MapperConfiguration MapperConfig
+        public MapperConfigurationExpression MapperConfig
         {
             get { return _mapperConfig; }
         }
@@ -65,7 +67,12 @@ namespace Prinemex.WebService.Mapping.Impl
         {
             get
             {
-                return _mapperConfig.CreateMapper();
+                if (_configuration == null)
+                {
+                    _configuration = new MapperConfiguration(_mapperConfig);
+                }
+
+                return _configuration.CreateMapper();
             }
         }
     }

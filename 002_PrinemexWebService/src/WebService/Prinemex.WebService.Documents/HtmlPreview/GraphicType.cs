@@ -12,6 +12,11 @@ namespace Prinemex.WebService.Documents.HtmlPreview
 		[EnumMember]
 		Gif = 2,
 		[EnumMember]
-		Png = 3
+		Png = 3,
+
+		@default = Undefined,
+		JPEG = Jpeg,
+		GIF = Gif,
+		PNG = Png
 	}
 }

@@ -23,14 +23,14 @@ namespace Prinemex.WebService.Directories.DTO.Impl
 
         public HistoryResponseContainerDTO GetHistory(ItemContainerDTO parameter)
         {
-            IItemParameter param = MappingManager.MapperConfig.CreateMapper()
+            IItemParameter param = MappingManager.Mapper
                                                  .Map<IItemParameter>(parameter);
             return MappingManager.Mapper.Map<HistoryResponseContainerDTO>(directoriesController.GetHistory(param));
         }
 
         public HistoryResponseContainerDTO AddHistoryEntry(HistoryItemContainerDTO parameter)
         {
-            IHistoryItemParameter param = MappingManager.MapperConfig.CreateMapper()
+            IHistoryItemParameter param = MappingManager.Mapper
                                                  .Map<IHistoryItemParameter>(parameter);
             return MappingManager.Mapper.Map<HistoryResponseContainerDTO>(directoriesController.AddHistoryEntry(param));
         }

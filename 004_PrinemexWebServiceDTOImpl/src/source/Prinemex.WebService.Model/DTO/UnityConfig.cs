@@ -1,5 +1,5 @@
 using FluentValidation;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.Attributes.DTO.Impl;
 using Prinemex.WebService.Binary.DTO.Impl;
 using Prinemex.WebService.ChoiceLists.DTO;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.WCF.Service;
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.DI.Controllers

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.WebService.WCF.Contracts;
 using Prinemex.WebService.WCF.Hosting.IIS.Authentication;
 using Prinemex.WebService.WCF.Hosting.IIS.DI;

@@ -1,5 +1,7 @@
-using Microsoft.Practices.Unity;
-using Microsoft.Practices.Unity.RegistrationByConvention;
+using Unity;
+using Unity.Lifetime;
+using Unity.Injection;
+using Unity.RegistrationByConvention;
 using System.Reflection;
 using Prinemex.WebService.Binary;
 using Prinemex.WebService.Caching;

@@ -1,5 +1,5 @@
 using System.Collections.Concurrent;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prinemex.Database;
 using PRINEMEXLib;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Runtime.Serialization;
 using Prinemex.WebService.Objects;
 using Prinemex.WebService.Objects.Impl;

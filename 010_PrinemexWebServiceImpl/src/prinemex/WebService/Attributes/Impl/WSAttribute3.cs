@@ -3,7 +3,7 @@ namespace Prinemex.WebService.Attributes.Impl
     using System;
     using System.Runtime.Serialization;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Struktur "Attribut".

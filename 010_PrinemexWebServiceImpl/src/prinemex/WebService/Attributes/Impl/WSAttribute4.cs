@@ -2,7 +2,7 @@ namespace Prinemex.WebService.Attributes.Impl
 {
     using System.Runtime.Serialization;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Struktur "Attribut".

@@ -1,5 +1,5 @@
 using Prinemex.WebService.Objects;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Runtime.Serialization;
 using Prinemex.WebService.Common;
 

@@ -1,6 +1,6 @@
 using Prinemex.WebService.Objects;
 using Prinemex.WebService.Objects.Impl;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Runtime.Serialization;
 using Prinemex.WebService.Common;
 

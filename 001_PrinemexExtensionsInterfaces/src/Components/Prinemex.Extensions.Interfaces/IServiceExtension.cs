@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Extensions
+{
+    public interface IServiceExtension
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Prinemex.WebService.ObjectTypes
+{
+	using Prinemex.WebService.Objects;
+
+	public interface IDetailObjectTypeParameter : IDetailParameter
+	{
+	}
+}

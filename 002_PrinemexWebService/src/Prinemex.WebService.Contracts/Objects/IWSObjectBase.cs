@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Objects
+{
+	public interface IWSObjectBase
+	{
+	}
+}

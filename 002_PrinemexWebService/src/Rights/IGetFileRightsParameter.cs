@@ -1,0 +1,8 @@
+using Prinemex.WebService.Common;
+
+namespace Prinemex.WebService.Rights
+{
+    public interface IGetFileRightsParameter : IItemParameter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Rights
+{
+    public interface IInheritableFileMemberRights : IFileMemberRights
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Common
+{
+	public interface IParameterBase
+	{
+	}
+}

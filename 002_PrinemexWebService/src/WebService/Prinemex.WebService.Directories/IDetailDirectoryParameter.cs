@@ -1,0 +1,8 @@
+namespace Prinemex.WebService.Directories
+{
+	using Prinemex.WebService.Objects;
+
+	public interface IDetailDirectoryParameter : IDetailParameter
+	{
+	}
+}

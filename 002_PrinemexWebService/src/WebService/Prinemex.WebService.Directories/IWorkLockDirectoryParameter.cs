@@ -1,0 +1,8 @@
+namespace Prinemex.WebService.Directories
+{
+	using Prinemex.WebService.Common;
+
+	public interface IWorkLockDirectoryParameter : IItemParameter
+	{
+	}
+}

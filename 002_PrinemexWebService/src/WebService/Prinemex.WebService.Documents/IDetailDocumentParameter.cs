@@ -1,0 +1,8 @@
+namespace Prinemex.WebService.Documents
+{
+	using Prinemex.WebService.Objects;
+
+	public interface IDetailDocumentParameter : IDetailParameter
+	{
+	}
+}

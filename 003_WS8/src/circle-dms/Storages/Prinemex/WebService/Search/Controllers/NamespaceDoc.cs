@@ -1,0 +1,6 @@
+namespace Prinemex.WebService.Search.Controllers.Search
+{
+    class NamespaceDoc
+    {
+    }
+}
