@@ -1,4 +1,5 @@
-// Stand-in for the Prinemex server (PRINEMEXLib): the COM errors (HRESULTs) the server reports.
+// Stand-in for the Prinemex server's COM interop library PRINEMEXLib (in-memory server):
+// the COM errors (HRESULTs) the server reports.
 using System.Runtime.InteropServices;
 
 namespace PRINEMEXLib.Server
@@ -6,6 +7,8 @@ namespace PRINEMEXLib.Server
     internal static class Errors
     {
         public const int Unknown = unchecked((int)0x80004005);
+        public const int NotImplemented = unchecked((int)0x80004001);
+        public const int InvalidArgument = unchecked((int)0x80070057);
         public const int BadUserOrPassword = unchecked((int)0x8007052E);
         public const int AccessDenied = unchecked((int)0x80041588);
         public const int InvalidRights = unchecked((int)0x80041589);

@@ -1,6 +1,5 @@
 // Stand-in for the Prinemex server's COM interop library WMCNNCTDLLLib (the connection component):
 // IWMConnect3 and WMConnectClass, which log a user on to the in-memory Prinemex server.
-using System.Runtime.InteropServices;
 using PRINEMEXLib;
 using PRINEMEXLib.Server;
 

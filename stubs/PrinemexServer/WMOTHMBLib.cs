@@ -1,7 +1,8 @@
 // Stand-in for the Prinemex server's COM interop library WMOTHMBLib (the thumbnail renderer).
-// A plain stand-in: it renders nothing; the thumbnail path it builds names no stored object, so the
-// caller answers with its blank image.
+// A plain stand-in: every thumbnail is a blank placeholder image (a white PNG) that the server keeps as a
+// document outside the folder tree, at the path BuildThumbPath answers.
 using PRINEMEXLib;
+using PRINEMEXLib.Server;
 
 namespace WMOTHMBLib
 {
@@ -26,7 +27,7 @@ namespace WMOTHMBLib
     {
         public IWMSession6 Session { get; set; }
 
-        /// <summary>The path where the server would keep the thumbnail of the object (none is rendered).</summary>
+        /// <summary>The path of the document's thumbnail (a blank image, made on first request).</summary>
         public string BuildThumbPath(IWMObject7 item, int kind)
         {
             if (item == null)
@@ -34,7 +35,11 @@ namespace WMOTHMBLib
                 return string.Empty;
             }
 
-            return "\\~thumbs\\" + item.aIDEx64 + "_" + kind + ".png";
+            long id = item.aIDEx64;
+            lock (Store.Sync)
+            {
+                return Store.Instance.Thumbnail(id, kind).Path;
+            }
         }
     }
 }

@@ -12,6 +12,11 @@ namespace Prinemex.WebService.Response
         [EnumMember]
         Succeeded,
         [EnumMember]
-        None
+        None,
+
+        Default = Always,
+        Detailed = Always,
+        OnError = Failed,
+        OnSuccess = Succeeded
     }
 }

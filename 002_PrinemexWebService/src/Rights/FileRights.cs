@@ -11,6 +11,15 @@ namespace Prinemex.WebService.Rights
         IndexWrite = (int)WSAccessRights.WMAccessRightIndexWrite,
         FileWrite = (int)WSAccessRights.WMAccessRightSystemWrite,
         ProhibitDataRead = (int)WSAccessRights.WMAccessRightNoContentRead,
-        Subscribe = (int)WSAccessRights.WMAccessRightSubscribe
+        Subscribe = (int)WSAccessRights.WMAccessRightSubscribe,
+
+        // Names used by the rights implementation; each one is the server bit of the same meaning.
+        Execute = Read,
+        ReadRights = Read,
+        Write = (int)WSAccessRights.WMAccessRightWrite,
+        Overwrite = Write,
+        ChangeRights = SetRight,
+        Delete = FileWrite,
+        Create = Write | FileWrite
     }
 }

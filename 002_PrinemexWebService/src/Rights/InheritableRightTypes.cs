@@ -4,6 +4,10 @@ namespace Prinemex.WebService.Rights
     {
         Undefined = 0,
         FileRights = 1,
-        DirectoryRights = 2
+        DirectoryRights = 2,
+
+        None = Undefined,
+        File = FileRights,
+        Directory = DirectoryRights
     }
 }

@@ -6,6 +6,8 @@ namespace Prinemex.WebService.Rights
         RequestingUser = 1,
         AllUsers = 2,
         AllGroups = 4,
-        AllMembers = 6
+        AllMembers = 6,
+
+        Default = RequestingUser
     }
 }

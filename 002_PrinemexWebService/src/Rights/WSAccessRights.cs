@@ -22,6 +22,37 @@ namespace Prinemex.WebService.Rights
         WMAccessRightOnlyAccessRight = 67108864,
         WMAccessRightAllFlags = 117440512,
         WMAccessRightRightsMask = 16777215,
-        WMAccessRightFlagsMask = 2130706432
+        WMAccessRightFlagsMask = 2130706432,
+
+        // Names used by the rights implementation (member rights of files, directories and object types).
+        // They are the same server bits as the WMAccessRight* values above.
+        None = WMAccessRightUndefined,
+        Read = WMAccessRightRead,
+        // 2 = (Write / Delete) und (Create / Overwrite) und (CreateDirectory / DeleteDirectory)
+        Write = WMAccessRightWrite,
+        Overwrite = WMAccessRightWrite,
+        Change = WMAccessRightWrite,
+        Insert = WMAccessRightWrite,
+        ChangeRights = WMAccessRightAdmin,
+        Destroy = WMAccessRightAdmin,
+        Delete = WMAccessRightSystemWrite,
+        Create = WMAccessRightDocContent,
+        // 96 = (CreateDirectory / DeleteDirectory)
+        CreateDirectory = WMAccessRightFolderOnlyRights,
+        DeleteDirectory = WMAccessRightFolderOnlyRights,
+        Folder = WMAccessRightFolderOnlyRights,
+        // 7 = Read, Write and ChangeRights
+        All = WMAccessRightAllRights,
+        FullControl = WMAccessRightAllRights,
+        // 504 = all extended rights
+        Profiles = WMAccessRightExRights,
+        // 415 = all rights a document can have
+        InheritablePermission = WMAccessRightAllDocRights,
+        // flag bits of an access right entry
+        CopyRightForFile = WMAccessRightDocCopyRight,
+        InheritableFilePermission = WMAccessRightDocCopyRight,
+        CopyRightForFolder = WMAccessRightDirCopyRight,
+        InheritableDirectoryPermission = WMAccessRightDirCopyRight,
+        IsValidEntry = 1073741824
     }
 }

@@ -16,6 +16,13 @@ namespace Prinemex.WebService.Search
         [EnumMember]
         NoCache = 4,
         [EnumMember]
-        NoCount = 8
+        NoCount = 8,
+        [EnumMember]
+        exactResultCount = 16,
+
+        Query = Synchronous,
+        synchronous = Synchronous,
+        AsyncQuery = Asynchronous,
+        asynchronous = Asynchronous
     }
 }

@@ -56,6 +56,23 @@ namespace Prinemex.WebService.Search
         [EnumMember]
         Between = 24,
         [EnumMember]
-        BetweenEqual = 25
+        BetweenEqual = 25,
+
+        EqualTo = Equal,
+        NotEqualTo = NotEqual,
+        LessThan = Lesser,
+        GreaterThan = Greater,
+        LessThanOrEqualTo = LesserEqual,
+        GreaterThanOrEqualTo = GreaterEqual,
+        LikeCaseSensitive = StringLike,
+        NotLikeCaseSensitive = StringNotLike,
+        InArray = In,
+        NotInArray = NotIn,
+        Contains = SetMatchesAny,
+        NotContains = NotSetMatchesAny,
+        ContainsAll = SetMatchesAll,
+        NotContainsAll = NotSetMatchesAll,
+        Range = BetweenEqual,
+        RangeExclusive = Between
     }
 }

@@ -14,6 +14,8 @@ namespace Prinemex.WebService.Search
         [EnumMember]
         GroupBy = 3,
         [EnumMember]
-        Having = 4
+        Having = 4,
+
+        None = Undefined
     }
 }

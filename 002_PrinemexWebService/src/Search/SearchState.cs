@@ -12,6 +12,13 @@ namespace Prinemex.WebService.Search
         [EnumMember]
         Error = 2,
         [EnumMember]
-        Extracting = 3
+        Extracting = 3,
+
+        New = Searching,
+        Pending = Searching,
+        Initializing = Searching,
+        Ready = Finished,
+        Failed = Error,
+        Synchronous = Extracting
     }
 }

@@ -69,7 +69,7 @@ namespace Prinemex.WebService.WCF.Hosting.IIS
       ServiceContext.WebserviceVersion = ServiceVersion;
 
       Container = new UnityContainer();
-      UnityConfig.RegisterLogging(Container);
+      Prinemex.WebService.Impl.DI.UnityConfig.RegisterLogging(Container);
       StartupLogger = Container.Resolve<ILogging>();
       StartupLogger.SetLogLevel(LogLevel.Trace);
 

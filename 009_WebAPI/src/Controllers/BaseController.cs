@@ -69,7 +69,7 @@ namespace Prinemex.WebService.WebAPI.Controllers
                         if (HttpContext.Current != null)
                         {
                             HttpContext.Current.Items.Add("##authContext##", authenticationContext);
-                            HttpContext.Current.Items.Add("##requestContextLCID##", RequestContext.Current.LCID);
+                            HttpContext.Current.Items.Add("##requestContextLCID##", Context.Impl.RequestContext.Current.LCID);
                         }
                     }
                 }

@@ -10,7 +10,6 @@ using Prinemex.WebService.Errors.Impl;
 using Prinemex.WebService.PlugIns;
 using Prinemex.WebService.WebAPI.Authentication;
 using Prinemex.WebService.WebAPI.Controllers;
-using Prinemex.WebService.WebAPI.Routing;
 
 namespace Prinemex.WebService.WebAPI.PlugIns
 {

@@ -20,7 +20,6 @@ using Prinemex.WebService.Connection;
 using Prinemex.WebService.Connection.Impl;
 using Prinemex.WebService.Context.Impl;
 using Prinemex.WebService.DTO.Impl;
-using Prinemex.WebService.Exceptions;
 using Prinemex.WebService.Impl.DI;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Logging.Impl;
@@ -205,7 +204,7 @@ namespace Prinemex.WebService.WebAPI
          // that is needeed to get the configuration
          Container = new UnityContainer();
          // enable the logging in that way, to be available as soon as possible
-         UnityConfig.RegisterLogging(Container);
+         Prinemex.WebService.Impl.DI.UnityConfig.RegisterLogging(Container);
 
          // get the service version
          var assy = typeof(Global).Assembly;

@@ -301,7 +301,7 @@ namespace Prinemex.WebService.Common.Impl
         /// <param name="source">IWSObjectIdentity to get the prinemexObject</param>
         /// <param name="target">IWSObjectIdentity of new location</param>
         /// <returns>IWSObject of the renamed doc</returns>
-        internal IItemResponseContainer Move(IWSObjectIdentity source, IWSObjectIdentity target, bool IncludePreVersions)
+        internal IItemResponseContainer Move(IWSObjectIdentity source, IWSObjectIdentity target, bool IncludePreVersions = false)
         {
             if (source == null)
             {

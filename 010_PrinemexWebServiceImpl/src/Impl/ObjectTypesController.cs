@@ -23,7 +23,9 @@ using Prinemex.WebService.Rights;
 using Prinemex.WebService.Context.Impl;
 using Prinemex.WebService.ObjectTypes.IndexMask.Impl;
 
+using Prinemex.WebService.Errors;
 using Prinemex.WebService.Errors.Impl;
+using Prinemex.WebService.Logging;
 using Prinemex.WebService.Logging.Impl;
 using System.Drawing;
 using Prinemex.WebService.Context;

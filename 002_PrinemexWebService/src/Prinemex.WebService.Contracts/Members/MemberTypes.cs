@@ -8,6 +8,9 @@ namespace Prinemex.WebService.Members
     Undefined = 0,
 
     User = 1,
-    Group = 2
+    Group = 2,
+
+    None = Undefined,
+    Unknown = Undefined
   }
 }

@@ -7,6 +7,8 @@ namespace Prinemex.WebService.Members
 	{
 		Default = 0,
 
-		IncludeObjectStatus = 1
+		IncludeObjectStatus = 1,
+
+		None = Default
 	}
 }

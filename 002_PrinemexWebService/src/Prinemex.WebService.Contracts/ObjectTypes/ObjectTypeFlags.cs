@@ -44,6 +44,9 @@ namespace Prinemex.WebService.ObjectTypes
 
     NodeLeaf = 43656,
 
-    Document = 65528
+    Document = 65528,
+
+    None = Undefined,
+    Rechner_DL = UseRights
   }
 }

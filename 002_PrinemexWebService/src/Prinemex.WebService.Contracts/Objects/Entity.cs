@@ -155,6 +155,14 @@ namespace Prinemex.WebService.Objects
     [EnumMember]
     Entity = 255,
     [EnumMember]
-    Undefined = 2001
+    Undefined = 2001,
+
+    // Other names of the entities above (no EnumMember: they share the value of the member they name)
+    None = Undefined,
+    File = Document,
+    Directory = Folder,
+    UserdataType = CustomData,
+    Archive = ObjectStore,
+    SearchFilter = Filter
   }
 }

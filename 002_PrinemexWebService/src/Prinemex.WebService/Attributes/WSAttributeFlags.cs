@@ -34,6 +34,37 @@ namespace Prinemex.WebService.Attributes
         [EnumMember]
         TypeSpecific = 4096,
         [EnumMember]
-        CustomData = 8192
+        CustomData = 8192,
+        [EnumMember]
+        BasicData = 16384,
+        [EnumMember]
+        Content = 32768,
+        [EnumMember]
+        ObjectSpecificAttributes = 65536,
+        [EnumMember]
+        VariableNames = 131072,
+        [EnumMember]
+        AllAttributes = 262144,
+        [EnumMember]
+        ReadOnly = 524288,
+        [EnumMember]
+        Required = 1048576,
+
+        // Other names of the flags above (no EnumMember: they share the value of the member they name).
+        None = Default,
+        ObjectType = Objecttype,
+        ObjectTypes = Objecttype,
+        IncludeAdditionalAttributes2 = Objecttype,
+        SingleValues = ValuesOnly,
+        WMAttrFlagSystem = System,
+        WMAttrFlagVirtual = Virtual,
+        WMAttrFlagGlobal = Global,
+        WMAttrFlagSubObjectsAttributes = Relational,
+        WMAttrFlagObjectFamily = TypeSpecific,
+        CustomDataAttributes = CustomData,
+
+        // Combinations
+        Profile = Objecttype | BasicData | ObjectSpecificAttributes,
+        All = Objecttype | BasicData | Content | AllAttributes
     }
 }

@@ -29,6 +29,15 @@ namespace Prinemex.WebService.Attributes
         [EnumMember]
         Decimal = 11,
         [EnumMember]
-        Currency = 12
+        Currency = 12,
+
+        NotSet = Undefined,
+        Unknown = Undefined,
+        Integer = Int,
+        NUMERIC = Int,
+        TEXT = String,
+        wsvtDate = Date,
+        Array = Vector,
+        List = Vector
     }
 }

@@ -11,7 +11,7 @@ namespace Prinemex.WebService.Caching
 
     void Set( String key, Object value, DateTimeOffset expirationDateTimeOffset );
 
-    Object Get( String key, Object defaultValue );
+    Object Get( String key, Object defaultValue = null );
 
     /// <summary>
     /// removes the cached element identified by <paramref name="key"/> and

@@ -13,5 +13,8 @@ namespace Prinemex.WebService.Members
 	 
 	  FetchInactiveMembers = 8,
 
+    None = Default,
+    IncludeMembers = IncludeAllMembers,
+    IncludeInactiveGroups = FetchInactiveMembers
 	}
 }

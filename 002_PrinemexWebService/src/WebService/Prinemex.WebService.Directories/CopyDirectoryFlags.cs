@@ -12,6 +12,8 @@ namespace Prinemex.WebService.Directories
 		[EnumMember]
 		WithFiles = 0x0002,
 		[EnumMember]
-		WithSubTree = 0x0004
+		WithSubTree = 0x0004,
+
+		WithSubtree = WithSubTree
 	}
 }

@@ -12,6 +12,14 @@ namespace Prinemex.WebService.Directories
 		[EnumMember]
 		IncludePreVersions = 0x0002,
 		[EnumMember]
-		Recursive = 0x0004
+		Recursive = 0x0004,
+
+		[EnumMember]
+		WithFiles = 0x0008,
+
+		[EnumMember]
+		WithFolders = 0x0010,
+
+		RecursiveDownSearch = Recursive
 	}
 }

@@ -10,6 +10,8 @@ namespace Prinemex.WebService.Documents
 		[EnumMember]
 		DocumentOnly = 0x0000,
 		[EnumMember]
-		WithPreVersions = 0x0001
+		WithPreVersions = 0x0001,
+
+		Direct = DocumentOnly
 	}
 }

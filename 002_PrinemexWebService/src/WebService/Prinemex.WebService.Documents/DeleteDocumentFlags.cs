@@ -16,6 +16,12 @@ namespace Prinemex.WebService.Documents
 		/// WMCIFL_PRE_VERSIONS: Delete current document + all related pre versions
 		/// </summary>
 		[EnumMember]
-		IncludePreVersions = 0x00000004
+		IncludePreVersions = 0x00000004,
+
+		[EnumMember]
+		NotSet = 0x0000,
+
+		AllPreVersions = IncludeAllVersions,
+		WithPostVersions = IncludePreVersions
 	}
 }

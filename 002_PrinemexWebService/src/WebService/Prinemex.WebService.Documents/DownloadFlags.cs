@@ -10,6 +10,11 @@ namespace Prinemex.WebService.Documents
 		Default = 0x00000000,
 
 		[EnumMember]
-		Checkout = 0x00000001
+		Checkout = 0x00000001,
+
+		NotSet = Default,
+		None = Default,
+		NoNone = Default,
+		CheckOut = Checkout
 	}
 }

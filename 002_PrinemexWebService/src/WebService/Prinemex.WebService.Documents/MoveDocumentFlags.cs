@@ -11,6 +11,9 @@ namespace Prinemex.WebService.Documents
 		[EnumMember]
 		IncludeAllVersions = 0x0002,
 		[EnumMember]
-		IncludePreVersions = 0x00000004
+		IncludePreVersions = 0x00000004,
+
+		AllPreVersions = IncludeAllVersions,
+		WithPostVersions = IncludePreVersions
 	}
 }

@@ -46,6 +46,29 @@ namespace Prinemex.WebService.Documents
 		/// create tree if it not already exists
 		/// </summary>
 		[EnumMember]
-		CreateTree = 0x0040
+		CreateTree = 0x0040,
+
+		/// <summary>
+		/// no flag set
+		/// </summary>
+		[EnumMember]
+		NotSet = 0x0000,
+
+		/// <summary>
+		/// create the document in the box given by name, with the object type given
+		/// </summary>
+		[EnumMember]
+		UseObjectType = 0x0080,
+
+		// Other names of the flags above
+		NoNone = NotSet,
+		NewName = CreateObject,
+		VersionUp = CreateNewVersion,
+		DefaultUploadLocation = UseDefaultLocation,
+		RequestIndexingDetails = ReturnIndexingDetails,
+		CreateFolder = CreateTree,
+		CreateOnDemand = CreateTree,
+		ByPath = CreateOnDemand,
+		ParentID = UseObjectType
 	}
 }

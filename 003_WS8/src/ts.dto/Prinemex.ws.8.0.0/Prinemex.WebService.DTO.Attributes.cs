@@ -95,6 +95,7 @@ namespace Prinemex.WebService.Attributes.DTO
         TypeSpecific = 0x00001000,
         [EnumMember]
         CustomData = 0x00002000,
+        LONGNAME_ONLY = Default
     }
 
     [DataContract]

@@ -22,6 +22,7 @@ namespace Prinemex.WebService.Common.DTO
         Node,
         [EnumMember]
         Leaf,
+        File = Document
     }
 
     [DataContract]

@@ -16,6 +16,8 @@ namespace Prinemex.WebService.ObjectTypes.DTO
         Folder = 0x2,
         [System.Runtime.Serialization.EnumMember]
         ObjectType = 0xA,
+        FILE = Document,
+        DIRECTORY = Folder
     }
 
     [System.Runtime.Serialization.DataContract]

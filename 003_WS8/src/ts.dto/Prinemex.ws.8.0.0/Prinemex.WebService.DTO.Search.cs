@@ -24,6 +24,7 @@ namespace Prinemex.WebService.Search.DTO
         Node,
         [EnumMember]
         Leaf,
+        File = Document
     }
 
     [DataContract]

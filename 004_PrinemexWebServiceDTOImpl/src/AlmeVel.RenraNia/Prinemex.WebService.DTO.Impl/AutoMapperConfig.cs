@@ -74,7 +74,7 @@ namespace Prinemex.WebService.DTO.Impl
                 .ForMember(dest => dest.Item, opt => opt.Ignore());
 
             mapperConfig.CreateMap<ErrorResponseDTO, IError>(MemberList.Source)
-                .ForSourceMember(src => src.Item, opt => opt.Ignore());
+                .ForSourceMember(src => src.Item, opt => opt.DoNotValidate());
 
             #endregion
 
@@ -133,10 +133,10 @@ namespace Prinemex.WebService.DTO.Impl
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
                     src => src.ErrorCode,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.Message,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .AfterMap(
                     (src, dest) =>
                     {
@@ -152,7 +152,7 @@ namespace Prinemex.WebService.DTO.Impl
                         {
                             dest.Item = (IWSObject)new Prinemex.WebService.Objects.Impl.WSObject
                                             {
-                                                Entity = src.Item.Entity,
+                                                Entity = (Entity)src.Item.Entity,
                                                 Id = src.Item.Id,
                                                 Location = src.Item.Location,
                                                 Name = src.Item.Name,
@@ -375,7 +375,7 @@ namespace Prinemex.WebService.DTO.Impl
 
             mapperConfig
                 .CreateMap<GetObjectTypeDTO, IDetailObjectTypeParameter>(MemberList.Source)
-                .ForSourceMember(src => src.RightsFlags, opt=> opt.Ignore())
+                .ForSourceMember(src => src.RightsFlags, opt => opt.DoNotValidate())
                 .ConstructUsingServiceLocator().AfterMap(
                     (src, dest) =>
                     {
@@ -449,7 +449,7 @@ namespace Prinemex.WebService.DTO.Impl
                         if (iIndexMaskElement3 != null)
                         {
                             dest.AutofillBehavior =
-                                iIndexMaskElement3.AutofillBehavior;
+                                (EAutofillBehaviorsDTO)iIndexMaskElement3.AutofillBehavior;
                         }
                     });
 
@@ -464,7 +464,7 @@ namespace Prinemex.WebService.DTO.Impl
                         if (iIndexMaskElement3 != null)
                         {
                             dest.AutofillBehavior =
-                                iIndexMaskElement3.AutofillBehavior;
+                                (EAutofillBehaviorsDTO)iIndexMaskElement3.AutofillBehavior;
                         }
                     });
 
@@ -474,7 +474,7 @@ namespace Prinemex.WebService.DTO.Impl
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
                     src => src.AutofillBehavior,
-                    opt => opt.Ignore());
+                    opt => opt.DoNotValidate());
 
             mapperConfig.CreateMap<IElementPosition, ElementPositionDTO>();
             mapperConfig.CreateMap<ElementPositionDTO, IElementPosition>(MemberList.Source)
@@ -573,58 +573,58 @@ namespace Prinemex.WebService.DTO.Impl
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
                     src => src.DisplayName,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.UnderlyingType,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.VectorDetails,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.TypeSpecificDetails,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.MaxSize,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.AlwaysModifiable,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.PreDigits,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.PostDigits,
-                    opt => opt.Ignore());
+                    opt => opt.DoNotValidate());
 
             mapperConfig.CreateMap<IndexDTO, IIndex2>(MemberList.Source)
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
                     src => src.DisplayName,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.VectorDetails,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.TypeSpecificDetails,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.MaxSize,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.AlwaysModifiable,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.PreDigits,
-                    opt => opt.Ignore())
+                    opt => opt.DoNotValidate())
                 .ForSourceMember(
                     src => src.PostDigits,
-                    opt => opt.Ignore());
+                    opt => opt.DoNotValidate());
 
             mapperConfig.CreateMap<IndexDTO, IIndex3>(MemberList.Source)
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
                     src => src.DisplayName,
-                    opt => opt.Ignore());
+                    opt => opt.DoNotValidate());
 
             mapperConfig.CreateMap<IStyles, StylesDTO>();
             mapperConfig.CreateMap<StylesDTO, IStyles>(MemberList.Source)
@@ -668,7 +668,7 @@ namespace Prinemex.WebService.DTO.Impl
                     {
                         if(dest != null)
                         {
-                            dest.Entity = BaseEntityDTO.File;
+                            dest.Entity = Prinemex.WebService.Common.DTO.BaseEntityDTO.File;
                         }
                     });
 
@@ -782,7 +782,7 @@ namespace Prinemex.WebService.DTO.Impl
 
             mapperConfig.CreateMap<HtmlPreviewDTO, IHtmlPreviewParameter>(MemberList.Source)
                 .ConstructUsingServiceLocator()
-                .ForSourceMember(source => source.SynchronousCreation, opt => opt.Ignore())
+                .ForSourceMember(source => source.SynchronousCreation, opt => opt.DoNotValidate())
                 .AfterMap(
                     (src, dest) =>
                     {
@@ -866,7 +866,7 @@ namespace Prinemex.WebService.DTO.Impl
 
             mapperConfig.CreateMap<UpdateDocumentDTO, IUpdateDocumentParameter>(MemberList.Source)
                 .ConstructUsingServiceLocator()
-                .ForSourceMember(source => source.AllowIntermediateSave, opt => opt.Ignore())
+                .ForSourceMember(source => source.AllowIntermediateSave, opt => opt.DoNotValidate())
                 .AfterMap(
                     (src, dest) =>
                     {
@@ -1191,7 +1191,7 @@ namespace Prinemex.WebService.DTO.Impl
             mapperConfig
                 .CreateMap<SearchDTO, ISearchParameters>(MemberList.Source)
                 .ConstructUsingServiceLocator()
-                .ForSourceMember(src => src.Limit, opt => opt.Ignore());
+                .ForSourceMember(src => src.Limit, opt => opt.DoNotValidate());
 
             mapperConfig                
                .CreateMap<SearchDTO, ISearchParameters2>(MemberList.Source)
@@ -1260,7 +1260,7 @@ namespace Prinemex.WebService.DTO.Impl
                         var item3 = src as ISystemDetails3;
                         if (item3 != null)
                         {
-                            dest.AuthenticationModes = item3.AuthenticationModes;
+                            dest.AuthenticationModes = (AuthenticationModesDTO)item3.AuthenticationModes;
                         }
                     });
             #endregion

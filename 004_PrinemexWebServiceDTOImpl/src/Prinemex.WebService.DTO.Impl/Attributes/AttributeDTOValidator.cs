@@ -1,3 +1,4 @@
+using FluentValidation;
 using Prinemex.WebService.Validation.DTO.Impl;
 
 namespace Prinemex.WebService.Attributes.DTO.Impl

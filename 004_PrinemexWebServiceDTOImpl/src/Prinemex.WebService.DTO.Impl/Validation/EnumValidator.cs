@@ -14,7 +14,7 @@ namespace Prinemex.WebService.Validation.DTO.Impl
 		/// <summary>
 		/// Initializes a new instance of the <c>EnumValidator</c> class.
 		/// </summary>
-		public EnumValidator() : base("Property {PropertyName} is not a valid enum value.")
+		public EnumValidator()
 		{
 
 		}
@@ -22,6 +22,14 @@ namespace Prinemex.WebService.Validation.DTO.Impl
 		#endregion
 
 		#region [ PropertyValidator implementation ]
+		/// <summary>
+		/// Returns the message used, when the value is not valid within it's enumeration.
+		/// </summary>
+		protected override string GetDefaultMessageTemplate()
+		{
+			return "Property {PropertyName} is not a valid enum value.";
+		}
+
 		/// <summary>
 		/// Determines whether the value of the specified property is valid within it's
 		/// enumeration.

@@ -5,7 +5,6 @@ namespace Prinemex.WebService.Documents.DTO.Impl
     using Common;
     using Common.DTO;
     using Common.DTO.Impl;
-    using Exceptions;
     using HtmlPreview.DTO;
     using Lifecycle.DTO;
     using Mapping;

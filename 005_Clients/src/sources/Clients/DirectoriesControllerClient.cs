@@ -209,7 +209,7 @@ namespace Prinemex.WebService.WCF.Clients.Directories
 			GetSubObjectsDTO parameter
 		)
 		{
-			return ( ( IDirectoriesControllerDTO ) this.Channel ).GetSubObjects
+			return this.Channel.GetSubObjects
 			(
 				parameter
 			);

@@ -44,7 +44,7 @@ namespace Prinemex.WebService.WCF.Clients.ObjectTypes
 			GetIndexMaskDataDTO parameter
 		)
 		{
-			return ( ( IObjectTypesControllerDTO ) this.Channel ).GetIndexMaskData
+			return this.Channel.GetIndexMaskData
 			(
 				parameter
 			);

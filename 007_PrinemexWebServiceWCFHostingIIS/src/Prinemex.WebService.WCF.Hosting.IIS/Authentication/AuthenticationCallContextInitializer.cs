@@ -9,9 +9,9 @@ using System.Security.Principal;
 using Prinemex.WebService.Attributes;
 using Prinemex.WebService.Authentication;
 using Prinemex.WebService.Authentication.Impl;
+using AuthenticationContext = Prinemex.WebService.Authentication.Impl.AuthenticationContext;
 using Prinemex.WebService.Connection.Impl;
 using Prinemex.WebService.Context.Impl;
-using Prinemex.WebService.Exceptions;
 using Prinemex.WebService.Logging;
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.Authentication

@@ -4,7 +4,6 @@ using Prinemex.WebService.Authentication;
 using Prinemex.WebService.Authentication.Impl;
 using Prinemex.WebService.Connection.Impl;
 using Prinemex.WebService.Context.Impl;
-using Prinemex.WebService.Exceptions;
 
 
 namespace Prinemex.WebService.WCF.Hosting.IIS.Authentication

@@ -25,6 +25,14 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.Configuration
         }
 
         /// <summary>
+        /// The logging service of this configuration.
+        /// </summary>
+        protected ILogging Logger
+        {
+            get { return _logger; }
+        }
+
+        /// <summary>
         /// The prinemex fileserver to which the webservice should connect to.
         /// </summary>
         public string PrinemexServer

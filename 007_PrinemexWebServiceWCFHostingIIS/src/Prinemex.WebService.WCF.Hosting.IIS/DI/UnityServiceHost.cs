@@ -33,5 +33,18 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.DI
             this.Credentials.UserNameAuthentication.UserNamePasswordValidationMode = UserNamePasswordValidationMode.Custom;
             this.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = container.Resolve<System.IdentityModel.Selectors.UserNamePasswordValidator>();
         }
+
+        /// <summary>
+        /// Before the runtime is built: lets operations returning a Task{TResult} answer with the task's result
+        /// where the WCF runtime treats them as synchronous (Mono).
+        /// </summary>
+        protected override void OnOpening()
+        {
+            foreach (var endpoint in Description.Endpoints)
+            {
+                TaskResultOperationBehavior.ApplyTo(endpoint.Contract);
+            }
+            base.OnOpening();
+        }
     }
 }

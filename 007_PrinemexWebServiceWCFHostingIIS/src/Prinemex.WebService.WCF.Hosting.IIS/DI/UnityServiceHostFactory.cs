@@ -23,5 +23,45 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.DI
             //uses the static container of ServiceInitialization
             return new UnityServiceHost(ServiceInitialization.Container, serviceType, baseAddresses);
         }
+
+        /// <summary>
+        /// Creates the ServiceHost for the service named in the .svc file (Mono's base implementation of this
+        /// overload throws NotImplementedException).
+        /// </summary>
+        /// <param name="constructorString">The service type name (the Service attribute of the .svc file).</param>
+        /// <param name="baseAddresses">Addresses for the service.</param>
+        /// <returns>New servicehost.</returns>
+        public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
+        {
+            return CreateServiceHost(ResolveServiceType(constructorString), baseAddresses);
+        }
+
+        /// <summary>
+        /// Resolves a service type by its (assembly qualified or full) name in the loaded assemblies.
+        /// </summary>
+        /// <param name="typeName">The name of the service type.</param>
+        /// <returns>The service type.</returns>
+        internal static Type ResolveServiceType(string typeName)
+        {
+            if (string.IsNullOrWhiteSpace(typeName))
+            {
+                throw new ArgumentNullException("typeName");
+            }
+            typeName = typeName.Trim();
+            var type = Type.GetType(typeName, false);
+            if (type != null)
+            {
+                return type;
+            }
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                type = assembly.GetType(typeName, false);
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+            throw new InvalidOperationException(string.Format("The service type '{0}' could not be found.", typeName));
+        }
     }
 }

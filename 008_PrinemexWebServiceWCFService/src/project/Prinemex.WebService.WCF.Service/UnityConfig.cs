@@ -5,6 +5,7 @@ namespace Prinemex.WebService.WCF.Service
   using Prinemex.WebService.WCF.Contracts.Authentication;
   using Prinemex.WebService.WCF.Contracts.Attributes;
   using Prinemex.WebService.WCF.Contracts.Binary;
+  using Prinemex.WebService.WCF.Contracts.ChoiceLists;
   using Prinemex.WebService.WCF.Contracts.Directories;
   using Prinemex.WebService.WCF.Contracts.Documents;
   using Prinemex.WebService.WCF.Contracts.ObjectTypes;
@@ -22,6 +23,7 @@ namespace Prinemex.WebService.WCF.Service
       container.RegisterType<IAuthenticationControllerDTO, AuthenticationController>();
       container.RegisterType<IAttributesControllerDTO, AttributesController>();
       container.RegisterType<IBinaryControllerDTO, BinaryController>();
+      container.RegisterType<IChoiceListsControllerDTO, ChoiceListsController>();
       container.RegisterType<IDirectoriesControllerDTO, DirectoriesController>();
       container.RegisterType<IDocumentsControllerDTO, DocumentsController>();
       container.RegisterType<IObjectTypesControllerDTO, ObjectTypesController>();

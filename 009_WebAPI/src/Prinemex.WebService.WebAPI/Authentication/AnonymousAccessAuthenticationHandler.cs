@@ -25,7 +25,7 @@ namespace Prinemex.WebService.WebAPI.Authentication
       HttpRequestMessage request,
       CancellationToken cancellationToken)
     {
-      if (System.Net.Http.HttpRequestMessageExtensions.GetRequestContext(request).Principal != null && System.Net.Http.HttpRequestMessageExtensions.GetRequestContext(request).Principal.Identity != null &&  System.Net.Http.HttpRequestMessageExtensions.GetRequestContext(request).Principal.Identity.IsAuthenticated)
+      if (request.GetRequestContext().Principal != null && request.GetRequestContext().Principal.Identity != null &&  request.GetRequestContext().Principal.Identity.IsAuthenticated)
         return await base.SendAsync(request, cancellationToken);
       if (!((IWebServiceConfiguration5) Global.WebAPIConfiguration).AnonymousAccess)
         return await base.SendAsync(request, cancellationToken);
@@ -54,7 +54,7 @@ namespace Prinemex.WebService.WebAPI.Authentication
           {
             IPrincipal genericPrincipal = (IPrincipal) new GenericPrincipal((IIdentity) WindowsIdentity.GetCurrent(), (string[]) null);
             System.Threading.Thread.CurrentPrincipal = genericPrincipal;
-            System.Net.Http.HttpRequestMessageExtensions.GetRequestContext(request).Principal = genericPrincipal;
+            request.GetRequestContext().Principal = genericPrincipal;
             AuthenticationContext.Current = anonymousAccessContext;
             Logger.Write("Authentication (Anonymous): Succeeded", LogLevel.Debug);
             break;

@@ -21,7 +21,6 @@ using Prinemex.WebService.Response.DTO;
 using Swashbuckle.Examples;
 using Prinemex.WebService.WebAPI.ApiExamples.Directories;
 using Prinemex.WebService.Errors;
-using Prinemex.WebService.WebAPI.Objects;
 using Prinemex.WebService.Objects;
 
 namespace Prinemex.WebService.WebAPI.Controllers
@@ -471,7 +470,7 @@ namespace Prinemex.WebService.WebAPI.Controllers
                 Stream stream = retValue.Stream;
                 if (stream == null)
                 {
-                    Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
+                    Prinemex.WebService.Common.Impl.Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
                 }
 
                 response = WebApiDownloadHelper.CreateDownloadResponseNonChunked(this.Request, stream, retValue.Item.Name);

@@ -25,7 +25,7 @@ namespace Prinemex.WebService.WebAPI.Authentication
     {
       if (actionContext == null)
         throw new ArgumentNullException(nameof (actionContext));
-      HttpResponseMessage response = actionContext.Response ?? System.Net.Http.HttpRequestMessageExtensions.CreateResponse(actionContext.Request, HttpStatusCode.Unauthorized);
+      HttpResponseMessage response = actionContext.Response ?? actionContext.Request.CreateResponse(HttpStatusCode.Unauthorized);
       if (response.StatusCode != HttpStatusCode.Unauthorized)
         return response;
       IEnumerable<AuthenticationHeaderValue> possibleAuthenticationHeaders = this.GetPossibleAuthenticationHeaders();

@@ -48,14 +48,14 @@ namespace Prinemex.WebService.WebAPI
         {
             return new List<RouteSettings>
             {
-                new RouteSettings { Name = "Authentication", RouteTemplate = $"{Global.UrlPrefix}authentication/{{action}}",Defaults=new {  id = "Authentication" } },
-                new RouteSettings {Name = "Attributes", RouteTemplate = $"{Global.UrlPrefix}attributes/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "Attributes" } },
-                new RouteSettings {Name = "Directories", RouteTemplate = $"{Global.UrlPrefix}directories/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "Directories" } },
-                new RouteSettings {Name = "Documents", RouteTemplate = $"{Global.UrlPrefix}documents/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "Documents" } },
-                new RouteSettings {Name = "Search", RouteTemplate = $"{Global.UrlPrefix}search/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "Search" } },
-                new RouteSettings {Name = "ObjectTypes", RouteTemplate = $"{Global.UrlPrefix}objecttypes/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "ObjectTypes" } },
-                new RouteSettings {Name = "ChoiceLists", RouteTemplate = $"{Global.UrlPrefix}choicelists/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "ChoiceLists" } },
-                new RouteSettings {Name = "SystemDetails", RouteTemplate = $"{Global.UrlPrefix}systemDetails/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, id = "SystemDetails" }, AllowAnonymous=true },
+                new RouteSettings { Name = "Authentication", RouteTemplate = $"{Global.UrlPrefix}authentication/{{action}}",Defaults=new {  controller = "Authentication", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "Attributes", RouteTemplate = $"{Global.UrlPrefix}attributes/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "Attributes", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "Directories", RouteTemplate = $"{Global.UrlPrefix}directories/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "Directories", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "Documents", RouteTemplate = $"{Global.UrlPrefix}documents/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "Documents", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "Search", RouteTemplate = $"{Global.UrlPrefix}search/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "Search", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "ObjectTypes", RouteTemplate = $"{Global.UrlPrefix}objecttypes/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "ObjectTypes", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "ChoiceLists", RouteTemplate = $"{Global.UrlPrefix}choicelists/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "ChoiceLists", id = RouteParameter.Optional } },
+                new RouteSettings {Name = "SystemDetails", RouteTemplate = $"{Global.UrlPrefix}systemDetails/{{action}}/{{id}}", Defaults=new { dmsId = RouteParameter.Optional, controller = "SystemDetails", id = RouteParameter.Optional }, AllowAnonymous=true },
             };
         }
     }

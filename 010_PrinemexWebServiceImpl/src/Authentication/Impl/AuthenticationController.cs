@@ -3,6 +3,7 @@ using Prinemex.WebService.Authentication.JwtAuthentication;
 using Prinemex.WebService.Common.Impl;
 using Prinemex.WebService.Context;
 using Prinemex.WebService.Context.Impl;
+using Prinemex.WebService.Errors;
 using Prinemex.WebService.Errors.Impl;
 using Prinemex.WebService.Impl.Authentication.JwtAuthentication;
 

@@ -8,7 +8,7 @@ namespace Prinemex.WebService.Response.Impl
     /// 
     /// </summary>
     [DataContract()]
-    public class ItemResponseContainer : ResponseContainer, IItemResponseContainer
+    public class ItemResponseContainer : ItemResponseContainerBase<ItemResponseContainer>, IItemResponseContainer
     {
         /// <summary>
         /// 

@@ -36,8 +36,8 @@ namespace Prinemex.WebService.Response.Impl
 		}
 
 		public static IItemResponseContainer CreateFailureItemResponseContainer(ResponseDetailsType responseDetailsType,
-																				IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject,
-																				Collection<IWSAttribute> attributes, IError error, IList<IItemResponseContainer> errors = null)
+																				IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject = null,
+																				Collection<IWSAttribute> attributes = null, IError error = null, IList<IItemResponseContainer> errors = null)
 		{
 			IItemResponseContainer lItemResponseContainerParameter = new Impl.ItemResponseContainer2();
 			if (ShouldReturnResponseDetailsOnFailure(responseDetailsType))
@@ -47,8 +47,8 @@ namespace Prinemex.WebService.Response.Impl
 			return lItemResponseContainerParameter;
 		}
 
-		public static IItemResponseContainer CreateSuccessItemResponseContainer(ResponseDetailsType responseDetailsType, IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject,
-										   Collection<IWSAttribute> attributes)
+		public static IItemResponseContainer CreateSuccessItemResponseContainer(ResponseDetailsType responseDetailsType, IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject = null,
+										   Collection<IWSAttribute> attributes = null)
 		{
 			IItemResponseContainer lItemResponseContainerParameter = new Impl.ItemResponseContainer2();
 			if (ShouldReturnResponseDetailsOnSuccess(responseDetailsType))
@@ -59,8 +59,8 @@ namespace Prinemex.WebService.Response.Impl
 			return lItemResponseContainerParameter;
 		}
 
-		public static IItemResponseContainer CreateItemResponseContainer(IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject,
-										   Collection<IWSAttribute> attributes, IError error = null, IList<IItemResponseContainer> errors = null)
+		public static IItemResponseContainer CreateItemResponseContainer(IWSObjectIdentity objectIdentity, IWMObject7 prinemexObject = null,
+										   Collection<IWSAttribute> attributes = null, IError error = null, IList<IItemResponseContainer> errors = null)
 		{
 			IItemResponseContainer lItemResponseContainerParameter = new Impl.ItemResponseContainer2
 			{

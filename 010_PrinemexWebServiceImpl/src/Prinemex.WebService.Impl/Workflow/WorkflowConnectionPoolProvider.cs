@@ -26,7 +26,7 @@ namespace Prinemex.WebService.Impl.Workflow
         /// <returns></returns>
         public override ConnectionPool<IWorkflowConnection> CreateConnectionPool()
         {
-            return new ConnectionPool<IWorkflowConnection>(logger: this.Logger, maximumPoolSize: 20, sessionTimeoutMinutes: ServiceContext.SessionTimeoutMinutes, connectionProvider: this.connectionProvider);
+            return new ConnectionPool<IWorkflowConnection>(logger: this.Logger, limit: 20, connectionTimeoutMinutes: ServiceContext.SessionTimeoutMinutes, connectionProvider: this.connectionProvider);
         }
     }
 }

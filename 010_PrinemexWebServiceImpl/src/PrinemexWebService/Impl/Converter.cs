@@ -14,7 +14,7 @@ using Prinemex.WebService.ObjectTypes;
 using Prinemex.WebService.ObjectTypes.Impl;
 using Prinemex.WebService.Search;
 using Prinemex.WebService.Search.Impl;
-using IWebServiceAttribute = Prinemex.WebService.Attributes.IWebServiceAttribute;
+using IWebServiceAttribute = Prinemex.WebService.Attributes.IWSAttribute;
 
 namespace Prinemex.WebService.Common.Impl
 {
@@ -22,12 +22,12 @@ namespace Prinemex.WebService.Common.Impl
     {
         public static PRINEMEXLib.WMEntity ConvertEntity(Objects.Entity wsEntity)
         {
-            return wsEntity;
+            return (PRINEMEXLib.WMEntity)wsEntity;
         }
 
         public static Objects.Entity ConvertEntity(PRINEMEXLib.WMEntity wmEntity)
         {
-            return wmEntity;
+            return (Objects.Entity)wmEntity;
         }
         /// <summary>
         /// Converts the value of the specified object to an enumeration object

@@ -5,6 +5,8 @@ namespace Prinemex.WebService.ObjectTypes.IndexMask
     Undefined = 0,
     IndexValue = 1,
     ChoiceList = 2,
-    UserInput = 3
+    UserInput = 3,
+
+    None = Undefined
   }
 }

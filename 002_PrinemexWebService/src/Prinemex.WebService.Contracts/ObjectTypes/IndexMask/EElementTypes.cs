@@ -21,6 +21,12 @@ namespace Prinemex.WebService.ObjectTypes.IndexMask
     FC_FLEXGRID = 16,
     FC_TP = 17,
     FC_DTP = 18,
-    FC_VIRTUAL = 1000
+    FC_VIRTUAL = 1000,
+
+    Bitmap = FC_STATICBITMAP,
+    Label = FC_STATICTEXT,
+    Radio = FC_OPTION,
+    PopUpLabel = FC_CHECKBOXLIST,
+    PopUpCalendar = FC_DTP
   }
 }

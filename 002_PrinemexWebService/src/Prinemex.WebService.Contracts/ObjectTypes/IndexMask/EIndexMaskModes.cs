@@ -4,6 +4,10 @@ namespace Prinemex.WebService.ObjectTypes.IndexMask
 	{
 		Default = 0,
 		Indexing = 1,
-		Searching = 2
+		Searching = 2,
+		WFC = 3,
+
+		None = Default,
+		Search = Searching
 	}
 }

@@ -5,6 +5,11 @@ namespace Prinemex.WebService.ObjectTypes.IndexMask
     OnClick = 1,
     OnFocus = 2,
     OnBlur = 4,
-    OnChange = 8
+    OnChange = 8,
+
+    Click = OnClick,
+    Focus = OnFocus,
+    Blur = OnBlur,
+    Change = OnChange
   }
 }

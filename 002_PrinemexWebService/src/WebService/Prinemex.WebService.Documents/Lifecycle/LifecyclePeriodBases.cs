@@ -14,6 +14,9 @@ namespace Prinemex.WebService.Documents.Lifecycle
 		[EnumMember]
 		Updated = 0x00008000,
 		[EnumMember]
-		EndPreviousPeriod = 0x00010000
+		EndPreviousPeriod = 0x00010000,
+
+		[EnumMember]
+		Custom = 0x00020000
 	}
 }

@@ -1,4 +1,5 @@
 using FluentValidation;
+using Prinemex.WebService.Validation.DTO.Impl;
 using Prinemex.WebService.Attributes;
 
 namespace Prinemex.WebService.ObjectTypes.DTO.Impl

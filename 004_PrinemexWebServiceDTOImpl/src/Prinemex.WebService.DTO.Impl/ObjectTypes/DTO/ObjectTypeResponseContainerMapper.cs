@@ -24,27 +24,27 @@ namespace Prinemex.WebService.ObjectTypes.DTO.Impl
 		/// object.</param>
 		/// <returns>The mapped <code>ObjectTypeResponseContainerDTO<code> model.
 		/// </returns>
-		public ObjectTypeResponseContainerDTO Convert(ResolutionContext context)
+		public ObjectTypeResponseContainerDTO Convert(IItemResponseContainerI18N source, ObjectTypeResponseContainerDTO destination, ResolutionContext context)
 		{
 			if (context != null) {
-				var objectTypeResponseContainer = context.SourceValue as IItemResponseContainerI18N;
+				var objectTypeResponseContainer = source as IItemResponseContainerI18N;
 				if (objectTypeResponseContainer != null) {
 					var retValue = new ObjectTypeResponseContainerDTO();
 					if (objectTypeResponseContainer.Error != null) {
-						retValue.Error = context.Engine.Mapper.Map<ErrorResponseDTO>(
+						retValue.Error = context.Mapper.Map<ErrorResponseDTO>(
 							objectTypeResponseContainer.Error);
 					}
 
 					if (objectTypeResponseContainer.Errors != null) {
-						retValue.Errors = context.Engine.Mapper.Map<Collection<ErrorResponseDTO>>(
+						retValue.Errors = context.Mapper.Map<Collection<ErrorResponseDTO>>(
 							objectTypeResponseContainer.Errors);
 					}
 
 					var objectType = objectTypeResponseContainer.Item as ObjectType;
 					if (objectType != null) {
-						retValue.Item = context.Engine.Mapper.Map<ObjectTypeResponseDTO>(objectType);
+						retValue.Item = context.Mapper.Map<ObjectTypeResponseDTO>(objectType);
 					} else {
-						retValue.Item = context.Engine.Mapper.Map<ObjectTypeResponseDTO>(
+						retValue.Item = context.Mapper.Map<ObjectTypeResponseDTO>(
 							objectTypeResponseContainer.Item);
 					}
 

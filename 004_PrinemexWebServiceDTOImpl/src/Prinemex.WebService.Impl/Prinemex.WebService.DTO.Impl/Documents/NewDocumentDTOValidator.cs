@@ -1,6 +1,5 @@
 using FluentValidation;
 using Prinemex.WebService.Attributes.DTO;
-using Prinemex.WebService.Exceptions;
 using Prinemex.WebService.ObjectTypes.DTO;
 using Prinemex.WebService.Validation.DTO.Impl;
 

@@ -25,7 +25,7 @@ namespace Prinemex.WebService.Members.DTO.Impl
                     this.RuleFor(model => model.MemberType).NotEmpty();
                 });
 
-            this.RuleFor(model => model.Id).GreaterThan(0).When(model => model.MemberType == MemberTypes.Undefined || string.IsNullOrEmpty(model.Name))
+            this.RuleFor(model => model.Id).GreaterThan(0).When(model => model.MemberType == MemberTypesDTO.Undefined || string.IsNullOrEmpty(model.Name))
                 .WithMessage("'Id' must be set, when 'MemberType' and 'Name' are not set.");
         }
     }

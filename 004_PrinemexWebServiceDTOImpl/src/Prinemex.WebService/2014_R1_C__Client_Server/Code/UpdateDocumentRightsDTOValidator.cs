@@ -20,8 +20,9 @@ namespace Prinemex.WebService.Documents.DTO.Impl
         {
             this.RuleFor(model => model.Item).NotNull()
                 .SetValidator(itemValidator);
-            this.RuleFor(model => model.DocumentRights).NotNull()
-                .SetCollectionValidator(memberRightsValidator);
+            this.RuleFor(model => model.DocumentRights).NotNull();
+            this.RuleForEach(model => model.DocumentRights)
+                .SetValidator(memberRightsValidator);
         }
     }
 }

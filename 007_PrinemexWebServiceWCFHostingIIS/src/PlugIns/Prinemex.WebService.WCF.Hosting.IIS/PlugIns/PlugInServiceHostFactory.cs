@@ -25,5 +25,17 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
       ServiceInitialization.Logger.Write("*************************************************************", LogLevel.Info);
       return new PlugInServiceHost(ServiceInitialization.Container, serviceType, baseAddresses);
     }
+
+    /// <summary>
+    /// create a servicehost instance for the provider service type named in the .svc file
+    /// (Mono's base implementation of this overload throws NotImplementedException)
+    /// </summary>
+    /// <param name="constructorString">the service type name</param>
+    /// <param name="baseAddresses"></param>
+    /// <returns></returns>
+    public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
+    {
+      return CreateServiceHost(UnityServiceHostFactory.ResolveServiceType(constructorString), baseAddresses);
+    }
   }
 }

@@ -143,7 +143,7 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
       }
     }
 
-    private string GetHttpBindingMode(ServiceEndpointSettings serviceEndpointSettings)
+    private string GetHttpBindingMode(Prinemex.WebService.WCF.Service.PlugIns.ServiceEndpointSettings serviceEndpointSettings)
     {
       if (serviceEndpointSettings == null) throw new ArgumentNullException("serviceEndpointSettings");
       var basicHttpBindingMode = HTTPS_BINDING;

@@ -21,7 +21,6 @@ using Prinemex.WebService.Documents.HtmlPreview.DTO;
 using Prinemex.WebService.Documents.Lifecycle.DTO;
 using Prinemex.WebService.Documents.Thumbnail.DTO;
 using Prinemex.WebService.Errors;
-using Prinemex.WebService.Extensions.Common;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Objects;
 using Prinemex.WebService.Response.DTO;
@@ -384,7 +383,7 @@ namespace Prinemex.WebService.WebAPI.Controllers
                     var content = fileResponse.Stream;
                     if (content == null)
                     {
-                        Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
+                        Prinemex.WebService.Common.Impl.Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
                     }
 
                     response = WebApiDownloadHelper.CreateDownloadResponse(Request, content, responseContainer.Item.Name,
@@ -487,7 +486,7 @@ namespace Prinemex.WebService.WebAPI.Controllers
                 var content = responseContainer.Stream;
                 if (content == null)
                 {
-                    Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
+                    Prinemex.WebService.Common.Impl.Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
                 }
 
                 response = WebApiDownloadHelper.CreateDownloadResponse(Request, content, responseContainer.Item.Name, length);
@@ -690,7 +689,7 @@ namespace Prinemex.WebService.WebAPI.Controllers
             var content = thumbnailResponse.Stream;
             if (content == null)
             {
-                Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
+                Prinemex.WebService.Common.Impl.Exceptions.ObjectNotFoundException(Global.MappingManager.Mapper.Map<IWSObjectIdentity>(parameter.Item));
             }
 
             return WebApiDownloadHelper.CreateDownloadResponse(Request, content, thumbnailResponse.Item.Name, length, true);

@@ -513,7 +513,7 @@ namespace Prinemex.WebService.Directories.Impl
                               Id = ArrayHelper.TryGetArrayValue(ref valuesForDbQueryArray, indexDocId, rowNumber, 0L),
                               Name = ArrayHelper.TryGetArrayValue(ref valuesForDbQueryArray, indexLongName, rowNumber, string.Empty),
                               Location = prinemexObject.aPath,
-                              Entity = entity,
+                              Entity = entity.ConvertEntity(),
                            };
 
                            objectTypeId = ArrayHelper.TryGetArrayValue(ref valuesForDbQueryArray, indexObjectTypeId, rowNumber, 0L);

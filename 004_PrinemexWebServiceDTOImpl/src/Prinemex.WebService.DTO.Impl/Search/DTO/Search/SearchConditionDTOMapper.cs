@@ -6,7 +6,7 @@ namespace Prinemex.WebService.Search.DTO.Impl
 	/// Converts a <code>SearchBaseConditionDTO</code> object to an object of type
 	/// <code>ISearchCondition</code>.
 	/// </summary>
-	internal class SearchConditionDTOMapper : ITypeConverter<SearchConditionDTO, ISearchCondition2>
+	internal class SearchConditionDTOMapper : ITypeConverter<SearchConditionDTO, ISearchCondition>
 	{
 		#region [ ITypeConverter<SearchBaseConditionDTO,ISearchCondition> implementation ]
 
@@ -15,12 +15,12 @@ namespace Prinemex.WebService.Search.DTO.Impl
 		/// </summary>
 		/// <param name="context">The references to the <code>SearchBaseConditionDTO</code> object.</param>
 		/// <returns>The mapped <code>ISearchCondition<code> model.</returns>
-		public ISearchCondition2 Convert(ResolutionContext context)
+		public ISearchCondition Convert(SearchConditionDTO source, ISearchCondition destination, ResolutionContext context)
 		{
 			if (context != null) {
-				var searchConditionDTO = context.SourceValue as SearchConditionDTO;
+				var searchConditionDTO = source as SearchConditionDTO;
 				if (searchConditionDTO != null) {
-					return context.Engine.Mapper.Map<ISearchCondition2>(searchConditionDTO);
+					return context.Mapper.Map<ISearchCondition2>(searchConditionDTO);
 				}
 			}
 

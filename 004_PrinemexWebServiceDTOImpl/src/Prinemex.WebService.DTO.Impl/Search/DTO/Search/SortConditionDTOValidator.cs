@@ -1,4 +1,5 @@
 using FluentValidation;
+using Prinemex.WebService.Validation.DTO.Impl;
 
 namespace Prinemex.WebService.Search.DTO.Impl
 {

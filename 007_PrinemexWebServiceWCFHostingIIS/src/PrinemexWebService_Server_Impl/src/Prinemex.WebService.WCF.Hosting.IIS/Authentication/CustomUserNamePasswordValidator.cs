@@ -6,6 +6,7 @@ using System.Threading;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Authentication;
 using Prinemex.WebService.Authentication.Impl;
+using AuthenticationContext = Prinemex.WebService.Authentication.Impl.AuthenticationContext;
 using Prinemex.WebService.Authentication.BasicAuthentication;
 using Prinemex.WebService.Context.Impl;
 using Prinemex.WebService.Connection.Impl;

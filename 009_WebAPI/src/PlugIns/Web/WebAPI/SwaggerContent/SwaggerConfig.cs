@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Web.Http;
 using System.Web.Http.Description;
 using Swashbuckle.Application;
+using Prinemex.WebService.WebAPI.Common;
 using Prinemex.WebService.WebAPI.Configuration;
 using Prinemex.WebService.WebAPI.PlugIns;
 using Prinemex.WebService.WebAPI.SwaggerContent.Filters;

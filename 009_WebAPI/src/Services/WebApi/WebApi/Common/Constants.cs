@@ -51,5 +51,35 @@ namespace Prinemex.WebService.WebAPI.Common
         /// Status code not acceptable for unsupported content format.
         /// </summary>
         public const string HTTP_STATUS_NOT_ACCEPTABLE_ERROR = "The transferred parameters are not valid for the set parameter content type";
+
+        /// <summary>
+        /// Request header in which a reverse proxy passes the host the client asked for.
+        /// </summary>
+        public const string X_FORWARDED_HOST_KEY = "X-Forwarded-Host";
+
+        /// <summary>
+        /// Request header in which a reverse proxy passes the scheme (http or https) the client used.
+        /// </summary>
+        public const string X_FORWARDED_PROTO_KEY = "X-Forwarded-Proto";
+
+        /// <summary>
+        /// Separates the values of a forwarded header that went through several proxies; the first is the client's.
+        /// </summary>
+        public const char X_FORWARDED_SPLITTER = ',';
+
+        /// <summary>
+        /// Separates the scheme from the host in a URL.
+        /// </summary>
+        public const string HTTP_SUFFIX = "://";
+
+        /// <summary>
+        /// URL of the service from its scheme ({0}), host ({1}) and virtual path root without trailing slash ({2}).
+        /// </summary>
+        public const string HTTP_MESSAGE_FORMAT = "{0}://{1}{2}";
+
+        /// <summary>
+        /// The character trimmed from the end of a virtual path root.
+        /// </summary>
+        public const char TRIMEND_FORWARD_SLASH = '/';
     }
 }

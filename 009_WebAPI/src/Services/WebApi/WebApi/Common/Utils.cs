@@ -54,7 +54,7 @@ namespace Prinemex.WebService.WebAPI.Common
         /// <param name="httpResponseHeaders">The http response headers.</param>
         /// <param name="headerName">The headers name.</param>
         /// <param name="headerValues">The headers values.</param>
-        public static void TryAddHeaderValue(HttpResponseHeaders httpResponseHeaders, string headerName, IEnumerable<string> headerValues)
+        public static void TryAddHeaderValue(this HttpResponseHeaders httpResponseHeaders, string headerName, IEnumerable<string> headerValues)
         {
             if (httpResponseHeaders == null)
             {

@@ -22,7 +22,7 @@ namespace Prinemex.WebService.WebAPI.ActionFilters
             try
             {
                 // Last access for closing if necessary
-                IRequestContext requestContext = RequestContext.Current;
+                IRequestContext requestContext = Context.Impl.RequestContext.Current;
                 if (requestContext != null && requestContext.RequestConnection != null)
                 {
                     ((IConnection)requestContext.RequestConnection).LastUsed = DateTime.Now;
@@ -33,7 +33,7 @@ namespace Prinemex.WebService.WebAPI.ActionFilters
 
                 // Release references to local objects
                 AuthenticationContext.Current = null;
-                RequestContext.Current = null;
+                Context.Impl.RequestContext.Current = null;
             }
             catch (Exception ex)
             {

@@ -41,7 +41,7 @@ namespace Prinemex.WebService.WebAPI.ActionFilters
             {
                 try
                 {
-                    IRequestContext requestContext = RequestContext.Current;
+                    IRequestContext requestContext = Context.Impl.RequestContext.Current;
 
                     if (requestContext != null)
                     {

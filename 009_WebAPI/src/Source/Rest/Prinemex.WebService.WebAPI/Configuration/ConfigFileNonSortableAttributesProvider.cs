@@ -15,13 +15,13 @@ namespace Prinemex.WebService.WebAPI.Configuration
 	/// </summary>
 	public class ConfigFileNonSortableAttributesProvider : INonSortableAttributesProvider
 	{
-		private Logging.ILogging _logger;
+		private ILogging _logger;
 
 		/// <summary>
 		/// Ctor
 		/// </summary>
 		/// <param name="logger"></param>
-		public ConfigFileNonSortableAttributesProvider(Logging.ILogging logger)
+		public ConfigFileNonSortableAttributesProvider(ILogging logger)
 		{
 			_logger = logger;
 		}

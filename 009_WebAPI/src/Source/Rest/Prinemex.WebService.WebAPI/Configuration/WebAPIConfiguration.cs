@@ -2,8 +2,6 @@ using System;
 using System.Configuration;
 using System.Globalization;
 
-using AutoMapper.Internal;
-
 using Prinemex.WebService.Configuration;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.WebAPI.Common;
@@ -19,7 +17,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration"/>
         /// </summary>
-        public WebAPIConfiguration(Logging.ILogging logger)
+        public WebAPIConfiguration(ILogging logger)
         {
             Logger = logger ?? throw new ArgumentNullException(nameof(logger));
             enableCachingHeaders = ReadFromConfig<bool>(nameof(EnableCachingHeaders));
@@ -205,7 +203,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
                     return (ResultType)Enum.Parse(typeof(ResultType), ConfigurationManager.AppSettings[key]);
                 }
 
-                if (resultType.IsNullableType())
+                if (Nullable.GetUnderlyingType(resultType) != null)
                 {
                     Type underlyingNullableType = Nullable.GetUnderlyingType(resultType);
                     return (ResultType)Convert.ChangeType(ConfigurationManager.AppSettings[key], underlyingNullableType, CultureInfo.InvariantCulture);

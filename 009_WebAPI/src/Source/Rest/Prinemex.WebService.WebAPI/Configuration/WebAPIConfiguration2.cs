@@ -10,7 +10,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration2"/>
         /// </summary>
-        public WebAPIConfiguration2(Logging.ILogging logger) : base(logger)
+        public WebAPIConfiguration2(ILogging logger) : base(logger)
         {
         }
 

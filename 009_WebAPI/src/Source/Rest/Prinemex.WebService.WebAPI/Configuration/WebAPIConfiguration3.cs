@@ -10,7 +10,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration3"/>
         /// </summary>
-        public WebAPIConfiguration3(Logging.ILogging logger) : base(logger)
+        public WebAPIConfiguration3(ILogging logger) : base(logger)
         {
         }
 

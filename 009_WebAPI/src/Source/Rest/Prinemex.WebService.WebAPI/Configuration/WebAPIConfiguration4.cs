@@ -10,7 +10,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration4"/>
         /// </summary>
-        public WebAPIConfiguration4(Logging.ILogging logger) : base(logger)
+        public WebAPIConfiguration4(ILogging logger) : base(logger)
         {
         }
 

@@ -17,7 +17,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration5"/>
         /// </summary>
-        public WebAPIConfiguration5(Logging.ILogging logger) : base(logger)
+        public WebAPIConfiguration5(ILogging logger) : base(logger)
         {
         }
 

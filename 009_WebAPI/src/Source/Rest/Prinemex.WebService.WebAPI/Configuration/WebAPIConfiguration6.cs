@@ -10,7 +10,7 @@ namespace Prinemex.WebService.WebAPI.Configuration
         /// <summary>
         /// <see cref="IWebAPIConfiguration6"/>
         /// </summary>
-        public WebAPIConfiguration6(Logging.ILogging logger) : base(logger)
+        public WebAPIConfiguration6(ILogging logger) : base(logger)
         {
         }
 

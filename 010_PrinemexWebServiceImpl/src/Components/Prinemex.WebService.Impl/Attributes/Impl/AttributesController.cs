@@ -520,7 +520,7 @@ namespace Prinemex.WebService.Attributes.Impl
                 throw new SessionException("The prinemex session is null.");
             }
 
-            var wmSearch = (session.CreateWMSearch(Converter.ConvertEntity(Entity.WMEntityCustomDataDefinition), false) as PRINEMEXLib.IWMSearch4);
+            var wmSearch = (session.CreateWMSearch(PRINEMEXLib.WMEntity.WMEntityCustomDataDefinition, false) as PRINEMEXLib.IWMSearch4);
 
             object messageHandler = null;
 
@@ -580,7 +580,7 @@ namespace Prinemex.WebService.Attributes.Impl
                 throw new SessionException("The prinemex session is null.");
             }
 
-            var wmSearch = (session.CreateWMSearch(Converter.ConvertEntity(Entity.WMEntityEventSchedule), false) as PRINEMEXLib.IWMSearch4);
+            var wmSearch = (session.CreateWMSearch(PRINEMEXLib.WMEntity.WMEntityEventSchedule, false) as PRINEMEXLib.IWMSearch4);
 
             object messageHandler = null;
 
@@ -747,7 +747,7 @@ namespace Prinemex.WebService.Attributes.Impl
                 throw new SessionException("The prinemex session is null.");
             }
 
-            var wmSearch = (session.CreateWMSearch(Converter.ConvertEntity(Entity.WMEntityObject), false) as PRINEMEXLib.IWMSearch4);
+            var wmSearch = (session.CreateWMSearch(PRINEMEXLib.WMEntity.WMEntityObject, false) as PRINEMEXLib.IWMSearch4);
 
             object messageHandler = null;
 

@@ -130,7 +130,7 @@ namespace Prinemex.WebService.Connection.Impl
                 this.LastUsed = DateTime.Now;
 
                 this.WMSession.Logout();
-                Marshal.ReleaseComObject(this.WMSession);
+                if (Marshal.IsComObject(this.WMSession)) Marshal.ReleaseComObject(this.WMSession); // the stand-in server's session is no COM object
                 this.WMSession = null;
 
                 this.LoggedIn = false;

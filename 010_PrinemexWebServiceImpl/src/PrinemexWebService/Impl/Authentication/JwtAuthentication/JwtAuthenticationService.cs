@@ -227,7 +227,7 @@ namespace Prinemex.WebService.Impl.Authentication.JwtAuthentication
             }
 
             /* Create the singing secret. */
-            SymmetricSecurityKey signingSecret = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(secret));
+            SymmetricSecurityKey signingSecret = new SymmetricSecurityKey(System.Text.Encoding.UTF8.GetBytes(secret));
 
             /* Check for additional claims that must be added. Currently only the user is added. */
             IEnumerable<SecurityClaims.Claim> claims = this.GetUserClaims(userID);
@@ -399,7 +399,7 @@ namespace Prinemex.WebService.Impl.Authentication.JwtAuthentication
             this.logger.Write(
                 "Authentication (JWT): Create the signing key object from the signing secret string",
                 LogLevel.eDebug);
-            SymmetricSecurityKey securityKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(key));
+            SymmetricSecurityKey securityKey = new SymmetricSecurityKey(System.Text.Encoding.UTF8.GetBytes(key));
             TokenValidationParameters parameters = new TokenValidationParameters()
             {
                 ValidateAudience = false,
@@ -736,7 +736,7 @@ namespace Prinemex.WebService.Impl.Authentication.JwtAuthentication
             using (var hash = CryptoServiceTools.GetSHA256CryptoService())
             {
                 byte[][] result = new byte[2][];
-                Encoding encoding = Encoding.UTF8;
+                System.Text.Encoding encoding = System.Text.Encoding.UTF8;
                 byte[] rawKey = encoding.GetBytes(key);
                 byte[] rawIV = encoding.GetBytes(key);
                 var hashKey = hash.ComputeHash(rawKey);

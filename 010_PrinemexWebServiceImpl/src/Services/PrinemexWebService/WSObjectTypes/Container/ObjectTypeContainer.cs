@@ -3,7 +3,7 @@ using Prinemex.WebService.ObjectTypes.Impl;
 
 namespace Prinemex.WebService.ObjectTypes
 {
-  public class ObjectTypeResponseContainer : ItemResponseContainerI18N<ObjectType[]>
+  public class ObjectTypeResponseContainer : ItemResponseContainerI18N
   {
   }
 }

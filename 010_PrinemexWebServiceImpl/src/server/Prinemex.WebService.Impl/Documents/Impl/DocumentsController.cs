@@ -52,7 +52,7 @@ namespace Prinemex.WebService.Documents.Impl
     /// <summary>
     /// Represents a prinemex DMS service provides controller operations for documents (HTTP).
     /// </summary>
-    public class DocumentsController : BaseController, IDocumentsController
+    public class DocumentsController : BaseController, IDocumentsController, IBinaryController
     {
         #region fields
 
@@ -369,7 +369,7 @@ namespace Prinemex.WebService.Documents.Impl
 
                 IError error = webServiceErrorFactory.Convert(webServiceError);
 
-                return ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, errors: error);
+                return ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, error: error);
             }
         }
 
@@ -564,7 +564,7 @@ namespace Prinemex.WebService.Documents.Impl
                 GlobalLog.Logger.WriteError(exception);
                 var prinemexError = this.webServiceErrorFactory.CreateWebServiceError(exception, parameter.Item);
                 var error = this.webServiceErrorFactory.Convert(prinemexError);
-                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(parameter.ResponseDetails, parameter.Item, errors: error);
+                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(parameter.ResponseDetails, parameter.Item, error: error);
             }
 
             return itemResponseContainer;
@@ -625,7 +625,7 @@ namespace Prinemex.WebService.Documents.Impl
                 GlobalLog.Logger.WriteError(exception);
                 var prinemexError = this.webServiceErrorFactory.CreateWebServiceError(exception, parameter.Item);
                 var error = this.webServiceErrorFactory.Convert(prinemexError);
-                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, prinemexObject, errors: error);
+                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, prinemexObject, error: error);
             }
             finally
             {
@@ -695,7 +695,7 @@ namespace Prinemex.WebService.Documents.Impl
                 GlobalLog.Logger.WriteError(exception);
                 var prinemexError = this.webServiceErrorFactory.CreateWebServiceError(exception, parameter.Item);
                 var error = this.webServiceErrorFactory.Convert(prinemexError);
-                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, prinemexObject, errors: error);
+                itemResponseContainer = ToolBox.CreateFailureItemResponseContainer(ResponseDetailsType.Default, parameter.Item, prinemexObject, error: error);
             }
             finally
             {
@@ -942,10 +942,10 @@ namespace Prinemex.WebService.Documents.Impl
                 ILifecycleResponse lifecycleDetails = new LifecycleResponse();
                 ILifecycleParameter editable = new LifecycleParameter
                 {
-                    PeriodBase = prinemexObject.aWMLifeCycle.GetPeriodBase(WMLifeCycleType.InsertRetention),
-                    Unit = prinemexObject.aWMLifeCycle.GetPeriodUnit(WMLifeCycleType.InsertRetention),
+                    PeriodBase = (LifecyclePeriodBases)prinemexObject.aWMLifeCycle.GetPeriodBase(WMLifeCycleType.InsertRetention),
+                    Unit = (LifecyclePeriodUnits)prinemexObject.aWMLifeCycle.GetPeriodUnit(WMLifeCycleType.InsertRetention),
                     Period = prinemexObject.aWMLifeCycle.GetPeriod(WMLifeCycleType.InsertRetention),
-                    Norm = prinemexObject.aWMLifeCycle.GetPeriodNorm(WMLifeCycleType.InsertRetention),
+                    Norm = (LifecyclePeriodNorms)prinemexObject.aWMLifeCycle.GetPeriodNorm(WMLifeCycleType.InsertRetention),
                     Start = (DateTime) prinemexObject.aWMLifeCycle.aCreationDate,
                     End = (DateTime) prinemexObject.aWMLifeCycle.GetPeriodEndDate(WMLifeCycleType.InsertRetention),
                     IsLifeCycleRuleChanged = prinemexObject.aWMLifeCycle.IsLifeCycleRuleChanged(WMLifeCycleType.InsertRetention),
@@ -960,10 +960,10 @@ namespace Prinemex.WebService.Documents.Impl
 
                 ILifecycleParameter archived = new LifecycleParameter
                 {
-                    PeriodBase = prinemexObject.aWMLifeCycle.GetPeriodBase(WMLifeCycleType.ArchiveRetention),
-                    Unit = prinemexObject.aWMLifeCycle.GetPeriodUnit(WMLifeCycleType.ArchiveRetention),
+                    PeriodBase = (LifecyclePeriodBases)prinemexObject.aWMLifeCycle.GetPeriodBase(WMLifeCycleType.ArchiveRetention),
+                    Unit = (LifecyclePeriodUnits)prinemexObject.aWMLifeCycle.GetPeriodUnit(WMLifeCycleType.ArchiveRetention),
                     Period = prinemexObject.aWMLifeCycle.GetPeriod(WMLifeCycleType.ArchiveRetention),
-                    Norm = prinemexObject.aWMLifeCycle.GetPeriodNorm(WMLifeCycleType.ArchiveRetention),
+                    Norm = (LifecyclePeriodNorms)prinemexObject.aWMLifeCycle.GetPeriodNorm(WMLifeCycleType.ArchiveRetention),
                     Start = editable.End.AddSeconds(1),
                     End = (DateTime) prinemexObject.aWMLifeCycle.GetPeriodEndDate(WMLifeCycleType.ArchiveRetention),
                     IsLifeCycleRuleChanged = prinemexObject.aWMLifeCycle.IsLifeCycleRuleChanged(WMLifeCycleType.ArchiveRetention),

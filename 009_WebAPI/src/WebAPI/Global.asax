@@ -1,0 +1,1 @@
+<%@ Application Inherits="Prinemex.WebService.WebAPI.Global" Language="C#" %>
