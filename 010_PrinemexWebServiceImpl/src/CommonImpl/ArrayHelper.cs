@@ -69,7 +69,7 @@ namespace Prinemex.WebService.Common.Impl
         /// <param name="row">row of value</param>
         /// <param name="defaultValue">default-value in case of errors</param>
         /// <returns>value or default-value in case of errors</returns>
-        public static ResultType TryGetArrayValue<ResultType>(ref Array bulkArray, int col, int row, ResultType defaultValue = default(ResultType))
+        public static ResultType TryGetArrayValue<ResultType>(ref Array bulkArray, int col, int row, ResultType defaultValue)
         {
             if (bulkArray == null)
                 return defaultValue;

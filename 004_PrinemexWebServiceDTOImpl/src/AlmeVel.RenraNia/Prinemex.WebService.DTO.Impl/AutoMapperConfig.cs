@@ -353,6 +353,8 @@ namespace Prinemex.WebService.DTO.Impl
                         }));
             mapperConfig.CreateMap<AttributeFlagsValuesDTO, IWSObjectParameter>(MemberList.Source)
                 .ConstructUsingServiceLocator();
+            // flags by value: Mono's Enum.ToString names the zero alias too ("LONGNAME_ONLY, System"), which breaks mapping by name
+            mapperConfig.CreateMap<AttributeFlagsDTO, WSAttributeFlags>().ConvertUsing(src => (WSAttributeFlags)src);
 
             mapperConfig
                 .CreateMap<IItemResponseContainer, GetAttributesResponseContainerDTO>()
@@ -419,6 +421,8 @@ namespace Prinemex.WebService.DTO.Impl
 
             mapperConfig
                 .CreateMap<Prinemex.WebService.ObjectTypes.Impl.ObjectTypeMemberRights, ObjectTypeMemberRightsResponseDTO>();
+            mapperConfig.CreateMap<ObjectTypeRights, ObjectTypeRightsDTO>().ConvertUsing(src => (ObjectTypeRightsDTO)src);
+            mapperConfig.CreateMap<ObjectTypeFlags, ObjectTypeFlagsDTO>().ConvertUsing(src => (ObjectTypeFlagsDTO)src);
             #endregion
 
             #region ObjectTypes.IndexMask

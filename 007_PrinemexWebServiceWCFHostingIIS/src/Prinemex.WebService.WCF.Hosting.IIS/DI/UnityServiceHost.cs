@@ -26,7 +26,8 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.DI
                 // Add a UnityContractBehavior to the service endpoint
                 // to be able to resolve the service type in the UnityInstanceProvider (next line)
                 var unityContractBehavior = new UnityContractBehavior(new UnityInstanceProvider(container, cd.ContractType), container);
-                cd.ContractBehaviors.Add(unityContractBehavior);
+                // Behaviors: the same collection as ContractBehaviors, whose getter Mono does not implement
+                cd.Behaviors.Add(unityContractBehavior);
             }
 
             //custom authentication

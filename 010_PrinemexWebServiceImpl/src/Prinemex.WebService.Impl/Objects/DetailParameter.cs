@@ -9,7 +9,7 @@ namespace Prinemex.WebService.Objects.Impl
 	/// 
 	/// </summary>
 	[DataContract()]
-	public class DetailParameter : IDetailParameter
+	public class DetailParameter : IDetailParameter, IWSObjectParameter
 	{
 		/// <summary>
 		/// 

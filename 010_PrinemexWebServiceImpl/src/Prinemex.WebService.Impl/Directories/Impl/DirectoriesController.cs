@@ -29,9 +29,9 @@ using Prinemex.WebService.Logging.Impl;
 namespace Prinemex.WebService.Directories.Impl
 {
    /// <summary>
-   /// Implementation of the <see cref="IDirectoriesController" /> interface.
+   /// Implementation of the <see cref="IDirectoriesController3" /> interface.
    /// </summary>
-   public class DirectoriesController : BaseController, IDirectoriesController
+   public class DirectoriesController : BaseController, IDirectoriesController3
    {
       #region Fields
 
@@ -1144,6 +1144,74 @@ namespace Prinemex.WebService.Directories.Impl
       }
 
       #endregion Download
+
+      #region History and work lock
+
+      /// <summary>
+      /// Gets the history of the given directory.
+      /// </summary>
+      /// <param name="parameter">The parameter which contains the directory identity.</param>
+      /// <returns>The history response container.</returns>
+      public IHistoryResponseContainer GetHistory(IItemParameter parameter)
+      {
+         if (parameter == null) throw new ArgumentNullException("parameter");
+
+         if (parameter.Item != null)
+            parameter.Item.Entity = Entity.Folder;
+
+         return documentsController.GetHistory(parameter);
+      }
+
+      /// <summary>
+      /// Adds a new history entry to the given directory.
+      /// </summary>
+      /// <param name="parameter">The parameter for the history entry.</param>
+      /// <returns>The history response container with the new entry.</returns>
+      public IHistoryResponseContainer AddHistoryEntry(IHistoryItemParameter parameter)
+      {
+         if (parameter == null) throw new ArgumentNullException("parameter");
+
+         if (parameter.Item != null)
+            parameter.Item.Entity = Entity.Folder;
+
+         return documentsController.AddHistoryEntry(parameter);
+      }
+
+      /// <summary>
+      /// Sets the work lock of the given directory.
+      /// </summary>
+      /// <param name="parameter">The parameter which contains the directory identity.</param>
+      /// <returns>The locked directory or the error.</returns>
+      public IWorkLockDirectoryResponseContainer WorkLock(IWorkLockDirectoryParameter parameter)
+      {
+         if (parameter == null) throw new ArgumentNullException("parameter");
+
+         if (parameter.Item != null)
+            parameter.Item.Entity = Entity.Folder;
+
+         IWorkLockDocumentResponseContainer response = documentsController.WorkLock(new WorkLockDocumentParameter { Item = parameter.Item });
+
+         return new WorkLockDirectoryResponseContainer { Item = response.Item, ItemIdentity = parameter.Item, Error = response.Error, Errors = response.Errors };
+      }
+
+      /// <summary>
+      /// Removes the work lock of the given directory.
+      /// </summary>
+      /// <param name="parameter">The parameter which contains the directory identity.</param>
+      /// <returns>The unlocked directory or the error.</returns>
+      public IWorkLockDirectoryResponseContainer UndoWorkLock(IItemParameter parameter)
+      {
+         if (parameter == null) throw new ArgumentNullException("parameter");
+
+         if (parameter.Item != null)
+            parameter.Item.Entity = Entity.Folder;
+
+         IWorkLockDocumentResponseContainer response = documentsController.UndoWorkLock(parameter);
+
+         return new WorkLockDirectoryResponseContainer { Item = response.Item, ItemIdentity = parameter.Item, Error = response.Error, Errors = response.Errors };
+      }
+
+      #endregion History and work lock
 
       #endregion HelperMethods
    }

@@ -6,7 +6,7 @@ using Prinemex.WebService.Attributes;
 namespace Prinemex.WebService.Documents.Impl
 {
     [DataContract]
-    public class DetailDocumentParameter : IDetailDocumentParameter
+    public class DetailDocumentParameter : IDetailDocumentParameter, IWSObjectParameter
     {
         #region IDetailParameter
 

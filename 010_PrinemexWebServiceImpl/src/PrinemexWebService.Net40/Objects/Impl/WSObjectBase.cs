@@ -48,13 +48,13 @@ namespace Prinemex.WebService.Objects.Impl
       {
         if (!string.IsNullOrEmpty(Location))
         {
-          if (string.IsNullOrEmpty(Name) && Location.Equals(Path.DirectorySeparatorChar.ToString()))
+          if (string.IsNullOrEmpty(Name) && Location.Equals(@"\"))
           {
             return Location;
           }
           if (!string.IsNullOrEmpty(Name))
           {
-            return Path.Combine(Location, Name);
+            return Location.EndsWith(@"\") ? Location + Name : Location + @"\" + Name;
           }
         }
         return string.Empty;

@@ -48,12 +48,14 @@ namespace Prinemex.WebService.Impl.DI
             container.RegisterType<IBinaryController, DocumentsController>();
             container.RegisterType<IMembersController, MembersController>();
             container.RegisterType<IMembersController2, MembersController2>();
+            container.RegisterType<Directories.IDirectoriesController2, Directories.Impl.DirectoriesController>();
+            container.RegisterType<Directories.IDirectoriesController3, Directories.Impl.DirectoriesController>();
             
             container.RegisterType<IPrinemexStreamProvider, FileDataHandling>();
             container.RegisterType<IMappingManager, MappingManager>(new ContainerControlledLifetimeManager());
             container.RegisterType<IServiceExtensionLoader, FileSystemServiceExtensionLoader>(new ContainerControlledLifetimeManager());
 
-            container.RegisterType<IPrinemexConnection, PrinemexConnection>(
+            container.RegisterType<IPrinemexConnection>(
                 new InjectionFactory(c => RequestContext.Current.RequestConnection));
         }
     }

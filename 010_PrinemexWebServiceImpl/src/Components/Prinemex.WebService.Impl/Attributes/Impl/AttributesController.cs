@@ -806,6 +806,10 @@ namespace Prinemex.WebService.Attributes.Impl
             var customDataAttributes = GetCustomDataAttributes(lcid);
             var eventAttributes = GetEventAttributes(lcid);
 
+            // every kind of attribute has its dictionary, even if the server holds none of that kind
+            foreach (var attributeType in new[] { WSAttributeTypes.WMAttrFlagSystem, WSAttributeTypes.WMAttrFlagGlobal, WSAttributeTypes.WMAttrFlagObjectFamily, WSAttributeTypes.WMAttrFlagSubObjectsAttributes, WSAttributeTypes.WMAttrFlagCustomData })
+                cacheDict.Add(attributeType, new Dictionary<string, IWSAttribute>());
+
             // add all attributes together into the dictionary
             foreach (WSAttribute4 attr in attributes.Concat(relationalAttributes).Concat(customDataAttributes).Concat(eventAttributes))
             {
@@ -876,12 +880,12 @@ namespace Prinemex.WebService.Attributes.Impl
                     if (ArrayHelper.TryGetArrayValue<int>(ref data2, desiredColumnsDictionary["dwReferenceCatalogID"], i, 0) != 0)
                         continue;
 
-                    string columnName = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["szColumnName"], i);
-                    string szAttrName = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["szAttrName"], i);
+                    string columnName = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["szColumnName"], i, default(string));
+                    string szAttrName = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["szAttrName"], i, default(string));
 
-                    string nameTranslation = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["##NameTranslation##"], i) ?? szAttrName;
-                    WMObjectVariableValueType aVariableValueType = ArrayHelper.TryGetArrayValue<WMObjectVariableValueType>(ref data2, desiredColumnsDictionary["dwAttrType"], i);
-                    WSAttributeTypes attributeType = Converter.ConvertWMAttributeFlag(ArrayHelper.TryGetArrayValue<WMAttributeFlag>(ref data2, desiredColumnsDictionary["dwAttrFlags"], i));
+                    string nameTranslation = ArrayHelper.TryGetArrayValue<string>(ref data2, desiredColumnsDictionary["##NameTranslation##"], i, default(string)) ?? szAttrName;
+                    WMObjectVariableValueType aVariableValueType = ArrayHelper.TryGetArrayValue<WMObjectVariableValueType>(ref data2, desiredColumnsDictionary["dwAttrType"], i, default(WMObjectVariableValueType));
+                    WSAttributeTypes attributeType = Converter.ConvertWMAttributeFlag(ArrayHelper.TryGetArrayValue<WMAttributeFlag>(ref data2, desiredColumnsDictionary["dwAttrFlags"], i, default(WMAttributeFlag)));
                     int dwAttrSize = ArrayHelper.TryGetArrayValue<int>(ref data2, desiredColumnsDictionary["dwAttrSize"], i, 0);
 
                     int? preDigits = null;
@@ -904,7 +908,7 @@ namespace Prinemex.WebService.Attributes.Impl
                         }
                     }
                     
-                    WMAttributeTypeFlag attributeInternalType = ArrayHelper.TryGetArrayValue<WMAttributeTypeFlag>(ref data2, desiredColumnsDictionary["dwInternalType"], i);
+                    WMAttributeTypeFlag attributeInternalType = ArrayHelper.TryGetArrayValue<WMAttributeTypeFlag>(ref data2, desiredColumnsDictionary["dwInternalType"], i, default(WMAttributeTypeFlag));
 
                     var attr = new WSAttribute4()
                     {

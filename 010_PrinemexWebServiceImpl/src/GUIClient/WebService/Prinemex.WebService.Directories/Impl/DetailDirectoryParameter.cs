@@ -14,7 +14,7 @@ using Prinemex.WebService.Interface.Impl;
 namespace Prinemex.WebService.Directories.Impl
 {
     [DataContract()]
-    public class DetailDirectoryParameter : IDetailDirectoryParameter
+    public class DetailDirectoryParameter : IDetailDirectoryParameter, IWSObjectParameter
     {
         #region IDetailDirectoryParameter Members
         [DataMember()]

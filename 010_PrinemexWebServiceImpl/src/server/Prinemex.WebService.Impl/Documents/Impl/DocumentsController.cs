@@ -2050,7 +2050,7 @@ namespace Prinemex.WebService.Documents.Impl
             var response = new HistoryResponseContainer();
             try
             {
-                if (parameter.Item != null)
+                if (parameter.Item != null && parameter.Item.Entity != Entity.Folder)
                 {
                     parameter.Item.Entity = Entity.Document;
                 }
@@ -2186,7 +2186,7 @@ namespace Prinemex.WebService.Documents.Impl
             IWMObject7 wmObject = null;
             try
             {
-                if (parameter.Item != null)
+                if (parameter.Item != null && parameter.Item.Entity != Entity.Folder)
                 {
                     parameter.Item.Entity = Entity.Document;
                 }
