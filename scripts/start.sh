@@ -69,6 +69,13 @@ for site in "$WEBAPI_SITE" "$WCF_SITE"; do
   fi
 done
 
+# the example plug-in goes into the Web API site's PLUGIN_PATH (~/PlugIns), its own assembly only
+PLUGIN_DLL="$REPO/examples/ExamplePlugIn/bin/$CONFIGURATION/net48/ExamplePlugIn.dll"
+if [ -f "$PLUGIN_DLL" ]; then
+  mkdir -p "$WEBAPI_SITE/PlugIns/ExamplePlugIn"
+  cp "$PLUGIN_DLL" "$WEBAPI_SITE/PlugIns/ExamplePlugIn/"
+fi
+
 # 3. nginx configuration: everything it writes stays inside the run folder
 mkdir -p "$RUN_DIR/tmp"
 temp_paths="    client_body_temp_path $RUN_DIR/tmp/client_body;

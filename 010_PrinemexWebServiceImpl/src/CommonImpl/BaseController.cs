@@ -140,7 +140,7 @@ namespace Prinemex.WebService.Common.Impl
                         // get parent object-information
                         IWSObjectIdentity curLocation = new WSObjectIdentity
                         {
-                            Location = Path.DirectorySeparatorChar.ToString() // must definitly be set for root-level!
+                            Location = @"\" // must definitly be set for root-level!
                         };
                         if (dir != null)
                         {

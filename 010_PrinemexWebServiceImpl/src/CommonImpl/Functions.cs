@@ -450,6 +450,7 @@ namespace Prinemex.WebService.Common.Impl
                         {
                             if (!AddZipError(result, item, ex, ignoreErrors))
                             {
+                                archive.Dispose();
                                 zipStream.Dispose();
                                 return result;
                             }
@@ -458,6 +459,7 @@ namespace Prinemex.WebService.Common.Impl
 
                         if (!AddToZip(archive, prinemexObject, string.Empty, result, ignoreErrors))
                         {
+                            archive.Dispose();
                             zipStream.Dispose();
                             return result;
                         }

@@ -53,6 +53,7 @@ namespace Prinemex.WebService
             : base(message, innerException)
         {
             this.ErrorCode = errorCode;
+            this.HResult = (int)errorCode; // Converter.ExceptionToError reads the code from HResult
         }
 
         /// <summary>

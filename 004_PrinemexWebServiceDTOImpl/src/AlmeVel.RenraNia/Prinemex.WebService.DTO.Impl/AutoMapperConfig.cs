@@ -129,6 +129,10 @@ namespace Prinemex.WebService.DTO.Impl
                     ItemResponseContainerDTO>();
 
             mapperConfig
+                .CreateMap<IResponseContainer, ItemResponseContainerDTO>()
+                .Include<IItemResponseContainer, ItemResponseContainerDTO>();
+
+            mapperConfig
                 .CreateMap<ErrorResponseDTO, IItemResponseContainer>(MemberList.Source)
                 .ConstructUsingServiceLocator()
                 .ForSourceMember(
@@ -1022,6 +1026,9 @@ namespace Prinemex.WebService.DTO.Impl
                       }));
 
             mapperConfig.CreateMap<IItemResponseContainer2, DirectoryResponseContainerDTO>();
+
+            mapperConfig.CreateMap<IResponseContainer, DirectoryResponseContainerDTO>()
+                .Include<IItemResponseContainer, DirectoryResponseContainerDTO>();
 
             mapperConfig
                 .CreateMap<DeleteDirectoryDTO, IDeleteDirectoryParameter>(MemberList.Source)

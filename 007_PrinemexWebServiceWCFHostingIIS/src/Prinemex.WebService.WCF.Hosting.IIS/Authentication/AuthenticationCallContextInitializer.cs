@@ -1,6 +1,8 @@
 using System;
 using System.IdentityModel.Tokens;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
@@ -33,6 +35,14 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.Authentication
                 return null;
             }
 
+            // the caller's user name and password as HTTP Basic credentials: the host's user name validator signs in with them
+            TryUserNameAuthentication(context);
+
+            // without a security property Mono's ServiceSecurityContext throws instead of answering null
+            if (context.IncomingMessageProperties == null || context.IncomingMessageProperties.Security == null)
+            {
+                return null;
+            }
             var securityContext = context.ServiceSecurityContext;
             if (securityContext == null)
             {
@@ -140,6 +150,34 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.Authentication
                 }
             }
             return authCtx;
+        }
+
+        /// <summary>
+        /// Passes the user name and password of an HTTP Basic Authorization header to the host's user name validator
+        /// (Mono's WCF never calls that validator itself: it carries no user name credentials, see the README).
+        /// </summary>
+        /// <param name="context">The operation context of the call.</param>
+        private void TryUserNameAuthentication(OperationContext context)
+        {
+            object property;
+            if (context.IncomingMessageProperties == null || context.Host == null ||
+                !context.IncomingMessageProperties.TryGetValue(HttpRequestMessageProperty.Name, out property))
+            {
+                return;
+            }
+            var header = ((HttpRequestMessageProperty)property).Headers[HttpRequestHeader.Authorization];
+            if (header == null || !header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+            var credentials = Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6).Trim()));
+            var separator = credentials.IndexOf(':');
+            if (separator < 0)
+            {
+                throw new SecurityTokenException("Unknown Authentication-Error");
+            }
+            context.Host.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator.Validate(
+                credentials.Substring(0, separator), credentials.Substring(separator + 1));
         }
 
         public void AfterInvoke(object correlationState)

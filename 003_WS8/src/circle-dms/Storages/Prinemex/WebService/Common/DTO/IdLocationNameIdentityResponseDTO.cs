@@ -21,9 +21,9 @@ namespace Prinemex.WebService.Common.DTO
                 if (!String.IsNullOrEmpty(Location))
                 {
                     if (String.IsNullOrEmpty(Name)) {
-                        if (Location.Equals(System.IO.Path.DirectorySeparatorChar.ToString())) return Location;
+                        if (Location.Equals(@"\")) return Location;
                     }
-                    if (!String.IsNullOrEmpty(Name)) return System.IO.Path.Combine(Location, Name);
+                    if (!String.IsNullOrEmpty(Name)) return Location.EndsWith(@"\") ? Location + Name : Location + @"\" + Name;
                 }
                 return String.Empty;
             }
