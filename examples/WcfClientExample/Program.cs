@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Text;
 using Prinemex.WebService.Common.DTO;
 using Prinemex.WebService.Directories;
@@ -53,22 +54,25 @@ namespace Prinemex.WebService.Examples.WcfClient
 		private static void Run(string baseUrl, string userName, string password)
 		{
 			// 1. System details
-			var systemDetails = Open(new SystemDetailsControllerClient(Settings(baseUrl, "SystemDetails.svc", false)), userName, password)
-				.GetSystemDetails();
+			var systemDetailsClient = new SystemDetailsControllerClient(Settings(baseUrl, "SystemDetails.svc", false));
+			SignIn(systemDetailsClient.ClientCredentials, userName, password);
+			var systemDetails = systemDetailsClient.GetSystemDetails();
 			Check(systemDetails);
 			Console.WriteLine("System details: web service {0}, server time {1:u}, default domain '{2}'",
 				systemDetails.SystemDetails.WebserviceVersion, systemDetails.SystemDetails.SystemDateTime,
 				systemDetails.SystemDetails.DefaultDomain);
 
 			// 2. Sign-in check, with the right and with a wrong password
-			var user = Open(new AuthenticationControllerClient(Settings(baseUrl, "Authentication.svc", false)), userName, password)
-				.IsValidUser();
+			var authentication = new AuthenticationControllerClient(Settings(baseUrl, "Authentication.svc", false));
+			SignIn(authentication.ClientCredentials, userName, password);
+			var user = authentication.IsValidUser();
 			Check(user);
 			Console.WriteLine("Signed in as {0} ({1}), user id {2}", user.UserName, user.FullUserName, user.UserID);
 			try
 			{
-				Open(new AuthenticationControllerClient(Settings(baseUrl, "Authentication.svc", false)), userName, password + "-wrong")
-					.IsValidUser();
+				authentication = new AuthenticationControllerClient(Settings(baseUrl, "Authentication.svc", false));
+				SignIn(authentication.ClientCredentials, userName, password + "-wrong");
+				authentication.IsValidUser();
 				Console.WriteLine("Wrong password: accepted (unexpected)");
 			}
 			catch (FaultException ex)
@@ -78,11 +82,12 @@ namespace Prinemex.WebService.Examples.WcfClient
 
 			// 3. A directory created and browsed
 			var stamp = DateTime.Now.ToString("yyyyMMdd-HHmmss");
-			var directories = Open(new DirectoriesControllerClient(Settings(baseUrl, "Directories.svc", false)), userName, password);
+			var directories = new DirectoriesControllerClient(Settings(baseUrl, "Directories.svc", false));
+			SignIn(directories.ClientCredentials, userName, password);
 			var directory = directories.Create(new CreateDirectoryDTO
 			{
 				Item = new NewDirectoryDTO { Location = "\\", Name = "WcfExample-" + stamp },
-				CreateTree = true
+				CreateTree = false
 			});
 			Check(directory);
 			Console.WriteLine("Created directory {0}\\{1} (id {2})", directory.Item.Location.TrimEnd('\\'), directory.Item.Name, directory.Item.Id);
@@ -90,7 +95,8 @@ namespace Prinemex.WebService.Examples.WcfClient
 			// 4. A document uploaded into it (streamed) and downloaded again
 			var content = "Hello from the WCF client example, " + stamp + ".";
 			var documentName = "hello-" + stamp + ".txt";
-			var binary = Open(new BinaryControllerClient(Settings(baseUrl, "Binary.svc", true)), userName, password);
+			var binary = new BinaryControllerClient(Settings(baseUrl, "Binary.svc", true));
+			SignIn(binary.ClientCredentials, userName, password);
 			var uploaded = binary.Upload(new UploadDocumentDTO
 			{
 				Item = new IdLocationNameIdentityDTO { Location = "\\WcfExample-" + stamp, Name = documentName },
@@ -103,7 +109,8 @@ namespace Prinemex.WebService.Examples.WcfClient
 			}
 			Console.WriteLine("Uploaded {0} ({1} bytes) as document id {2}", documentName, Encoding.UTF8.GetByteCount(content), uploaded.Item.Id);
 
-			binary = Open(new BinaryControllerClient(Settings(baseUrl, "Binary.svc", true)), userName, password);
+			binary = new BinaryControllerClient(Settings(baseUrl, "Binary.svc", true));
+			SignIn(binary.ClientCredentials, userName, password);
 			var downloaded = binary.Download(new DownloadDocumentDTO
 			{
 				Item = new IdLocationNameIdentityDTO { Id = uploaded.Item.Id },
@@ -135,7 +142,8 @@ namespace Prinemex.WebService.Examples.WcfClient
 			}
 
 			// 5. A search for the uploaded document by its name
-			var search = Open(new SearchControllerClient(Settings(baseUrl, "Search.svc", false)), userName, password);
+			var search = new SearchControllerClient(Settings(baseUrl, "Search.svc", false));
+			SignIn(search.ClientCredentials, userName, password);
 			var found = search.Search(new SearchDTO
 			{
 				Mode = SearchMode.Synchronous,
@@ -174,13 +182,10 @@ namespace Prinemex.WebService.Examples.WcfClient
 		/// <summary>
 		/// Gives a client the caller's user name and password.
 		/// </summary>
-		private static T Open<T>(T client, string userName, string password)
-			where T : ICommunicationObject
+		private static void SignIn(ClientCredentials credentials, string userName, string password)
 		{
-			var credentials = (System.ServiceModel.Description.ClientCredentials)client.GetType().GetProperty("ClientCredentials").GetValue(client, null);
 			credentials.UserName.UserName = userName;
 			credentials.UserName.Password = password;
-			return client;
 		}
 
 		private static void Check(ResponseContainerDTO response)

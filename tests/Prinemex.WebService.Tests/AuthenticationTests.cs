@@ -1,5 +1,7 @@
 using System.Runtime.InteropServices;
 using Prinemex.WebService.Authentication.DTO.Impl;
+using Prinemex.WebService.Authentication.Impl;
+using Prinemex.WebService.Connection.Impl;
 using Xunit;
 
 namespace Prinemex.WebService.Tests
@@ -24,6 +26,18 @@ namespace Prinemex.WebService.Tests
             Assert.Null(details.Error);
             Assert.True(details.IsValidUser);
             Assert.Equal("alice", details.UserName);
+        }
+
+        [Fact]
+        public void SameCredentialsGetThePooledConnectionBack()
+        {
+            var first = PrinemexConnectionManager.GetPrinemexConnection(fixture.SignIn("bob", "bob123"));
+            PrinemexConnectionManager.CleanUpCallContext(AuthenticationContext.Current);
+
+            var second = PrinemexConnectionManager.GetPrinemexConnection(fixture.SignIn("bob", "bob123"));
+
+            Assert.Same(first, second);
+            Assert.NotSame(second, PrinemexConnectionManager.GetPrinemexConnection(fixture.SignIn("alice", "alice123")));
         }
 
         [Fact]

@@ -29,6 +29,8 @@ namespace Prinemex.WebService.WCF.Clients.Attributes
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 			this._channel = CreateChannel();
 		}
 

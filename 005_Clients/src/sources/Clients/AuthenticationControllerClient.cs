@@ -33,6 +33,8 @@ namespace Prinemex.WebService.WCF.Clients.Authentication
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Prinemex.WebService.Authentication.DTO.Impl.IAuthenticationControllerDTO

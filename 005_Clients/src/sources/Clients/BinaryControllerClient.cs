@@ -26,6 +26,8 @@ namespace Prinemex.WebService.WCF.Clients.Binary
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Prinemex.WebService.WCF.Contracts.Binary.IBinaryControllerDTO

@@ -28,6 +28,8 @@ namespace Prinemex.WebService.WCF.Clients.ChoiceLists
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of ChoiceLists.DTO.Impl.IChoiceListsControllerDTO

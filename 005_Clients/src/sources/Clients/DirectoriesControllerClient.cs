@@ -31,6 +31,8 @@ namespace Prinemex.WebService.WCF.Clients.Directories
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Directories.DTO.Impl.IDirectoriesControllerDTO

@@ -34,6 +34,8 @@ namespace Prinemex.WebService.WCF.Clients.Documents
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Documents.DTO.Impl.IDocumentsControllerDTO

@@ -30,6 +30,8 @@ namespace Prinemex.WebService.WCF.Clients.ObjectTypes
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Prinemex.WebService.ObjectTypes.DTO.Impl.IObjectTypesControllerDTO

@@ -29,6 +29,8 @@ namespace Prinemex.WebService.WCF.Clients.Search
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of Prinemex.WebService.Search.DTO.Impl.ISearchControllerDTO

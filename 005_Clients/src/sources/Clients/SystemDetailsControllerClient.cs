@@ -27,6 +27,8 @@ namespace Prinemex.WebService.WCF.Clients.SystemDetails
 				endpointSettings.EndpointAddress
 			)
 		{
+			// Mono passes the contract's known types to the serializer only this way (KnownTypesSerializerOperationBehavior)
+			KnownTypesSerializerOperationBehavior.ApplyTo(this.Endpoint.Contract);
 		}
 
 		// Implementation of SystemDetails.DTO.Impl.ISystemDetailsControllerDTO

@@ -37,13 +37,14 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.DI
 
         /// <summary>
         /// Before the runtime is built: lets operations returning a Task{TResult} answer with the task's result
-        /// where the WCF runtime treats them as synchronous (Mono).
+        /// where the WCF runtime treats them as synchronous, and gives the synchronous operations their known types (Mono).
         /// </summary>
         protected override void OnOpening()
         {
             foreach (var endpoint in Description.Endpoints)
             {
                 TaskResultOperationBehavior.ApplyTo(endpoint.Contract);
+                Prinemex.WebService.WCF.Contracts.KnownTypesSerializerOperationBehavior.ApplyTo(endpoint.Contract);
             }
             base.OnOpening();
         }
