@@ -28,7 +28,8 @@ namespace Prinemex.WebService.WCF.Contracts
         }
 
         /// <summary>
-        /// Replaces the data contract serializer behavior of each operation of the contract that has known types.
+        /// Gives each operation of the contract that has known types this serializer behavior (in place of its data
+        /// contract serializer behavior, where Mono added one).
         /// </summary>
         /// <param name="contract">The contract description.</param>
         public static void ApplyTo(ContractDescription contract)
@@ -36,16 +37,18 @@ namespace Prinemex.WebService.WCF.Contracts
             foreach (var operation in contract.Operations)
             {
                 var current = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
-                if (operation.KnownTypes.Count == 0 || current == null || current is KnownTypesSerializerOperationBehavior)
+                if (operation.KnownTypes.Count == 0 || current is KnownTypesSerializerOperationBehavior)
                 {
                     continue;
                 }
-                operation.Behaviors.Remove(current);
-                operation.Behaviors.Add(new KnownTypesSerializerOperationBehavior(operation)
+                var behavior = new KnownTypesSerializerOperationBehavior(operation);
+                if (current != null)
                 {
-                    MaxItemsInObjectGraph = current.MaxItemsInObjectGraph,
-                    IgnoreExtensionDataObject = current.IgnoreExtensionDataObject
-                });
+                    behavior.MaxItemsInObjectGraph = current.MaxItemsInObjectGraph;
+                    behavior.IgnoreExtensionDataObject = current.IgnoreExtensionDataObject;
+                    operation.Behaviors.Remove(current);
+                }
+                operation.Behaviors.Add(behavior);
             }
         }
 

@@ -38,7 +38,7 @@ namespace Prinemex.WebService.WCF.Contracts
                 _endpointAddress.Uri != null && 
                 _endpointBinding.Scheme != _endpointAddress.Uri.Scheme)
             {
-                _endpointAddress = new EndpointAddress(string.Format("{0}://{1}{2}", _endpointBinding.Scheme, _endpointAddress.Uri.Host,
+                _endpointAddress = new EndpointAddress(string.Format("{0}://{1}{2}", _endpointBinding.Scheme, _endpointAddress.Uri.Authority,
                     _endpointAddress.Uri.PathAndQuery));
             }
         }

@@ -36,7 +36,7 @@ namespace Prinemex.WebService.WebAPI.Logging
 			}
 
 			var stopwatch = new Stopwatch();
-			CallContext.LogicalSetData(EXECUTION_STOPWATCH, stopwatch);
+			actionContext.Request.Properties[EXECUTION_STOPWATCH] = stopwatch; // not the call context: Mono serializes it across AppDomains
 
 			stopwatch.Start();
 
@@ -60,12 +60,12 @@ namespace Prinemex.WebService.WebAPI.Logging
 
 			// Extract elapsed time from stopwatch
 			long elapsedMilliseconds = 0;
-			var actual = CallContext.LogicalGetData(EXECUTION_STOPWATCH);
+			actionExecutedContext.Request.Properties.TryGetValue(EXECUTION_STOPWATCH, out object actual);
 			if (actual is Stopwatch stopwatch)
 			{
 				stopwatch.Stop();
 				elapsedMilliseconds = stopwatch.ElapsedMilliseconds;
-				CallContext.LogicalSetData(EXECUTION_STOPWATCH, null);
+				actionExecutedContext.Request.Properties.Remove(EXECUTION_STOPWATCH);
 			}
 
 			// Log data

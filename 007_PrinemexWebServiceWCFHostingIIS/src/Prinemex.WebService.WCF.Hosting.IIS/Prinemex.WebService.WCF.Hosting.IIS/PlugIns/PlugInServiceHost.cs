@@ -163,9 +163,9 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
     }
     private void InitEndpointBehaviors(ServiceEndpoint endpoint)
     {
-      endpoint.EndpointBehaviors.Add(new AuthenticationBehavior());
-      endpoint.EndpointBehaviors.Add(new FluentValidationBehavior());
-      endpoint.EndpointBehaviors.Add(new CleanUpBehavior());
+      endpoint.Behaviors.Add(new AuthenticationBehavior());
+      endpoint.Behaviors.Add(new FluentValidationBehavior());
+      endpoint.Behaviors.Add(new CleanUpBehavior());
     }
     #endregion Services
   }

@@ -1083,7 +1083,19 @@ namespace Prinemex.WebService.Directories.Impl
       /// <response code="500">Request was not completed due to a server error</response>
       public IZipResponseContainer DownloadBulk(ICreateZipParameter parameter)
       {
-         return Functions.CreateZip(parameter.Items, parameter.IgnoreErrors);
+         IZipResponseContainer result = Functions.CreateZip(parameter.Items, parameter.IgnoreErrors);
+         if (result.Stream != null)
+         {
+            using (var memoryStream = new MemoryStream())
+            {
+               result.Stream.CopyTo(memoryStream);
+               result.Base64String = Convert.ToBase64String(memoryStream.ToArray());
+            }
+            result.Stream.Dispose();
+            result.Stream = null;
+         }
+
+         return result;
       }
 
       /// <summary>

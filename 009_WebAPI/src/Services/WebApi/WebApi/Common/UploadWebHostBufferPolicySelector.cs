@@ -41,8 +41,8 @@ namespace Prinemex.WebService.WebAPI.Common
                 {
                     if (controller.ToString().ToLower() == "documents" && action.ToString().ToLower() == "upload")
                     {
-                        // Do no buffer uploads
-                        return false;
+                        // Do no buffer uploads (on IIS; Mono's ASP.NET has buffered the body already and refuses a bufferless read)
+                        return System.Type.GetType("Mono.Runtime") != null;
                     }
                 }
             }
