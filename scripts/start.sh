@@ -118,6 +118,7 @@ $temp_paths
             fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";
+            fastcgi_param HTTP_HOST \$http_host;
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
             fastcgi_read_timeout 600s;
             fastcgi_send_timeout 600s;

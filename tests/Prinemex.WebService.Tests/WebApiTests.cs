@@ -115,6 +115,15 @@ namespace Prinemex.WebService.Tests
         }
 
         [Fact]
+        public void AnExceptionAnswersWithTheFiltersErrorBody()
+        {
+            var response = site.Get("documents/GetDetails/0", "admin", "admin");
+
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            Assert.Contains("Id or Location and Name must be filled", (string)JObject.Parse(SiteFixture.Body(response))["Error"]["Message"]);
+        }
+
+        [Fact]
         public void RequestsAreLogged()
         {
             site.Get("systemDetails/GetSystemDetails");

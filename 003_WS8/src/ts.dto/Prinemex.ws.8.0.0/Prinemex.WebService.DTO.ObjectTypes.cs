@@ -81,7 +81,13 @@ namespace Prinemex.WebService.ObjectTypes.DTO
         [EnumMember]
         Assign = 0x00000008,
         [EnumMember]
-        Search = 0x00000010
+        Search = 0x00000010,
+        [EnumMember]
+        SeeRights = 0x00000020,
+        [EnumMember]
+        Delete = 0x00000040,
+        [EnumMember]
+        ChangeRights = 0x00000080
     }
 
     /// <summary>
