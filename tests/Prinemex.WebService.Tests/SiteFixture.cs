@@ -106,7 +106,7 @@ namespace Prinemex.WebService.Tests
             info.EnvironmentVariables["WEBAPI_SITE"] = Path.Combine(runDir, "webapi");
             info.EnvironmentVariables["WCF_SITE"] = Path.Combine(runDir, "wcf");
             info.EnvironmentVariables["SKIP_BUILD"] = "1";
-            info.EnvironmentVariables["WCF_CHECK_PATH"] = "";
+            info.EnvironmentVariables["WCF_CHECK_PATH"] = "/wcf/SystemDetails.svc";
             using (var process = Process.Start(info))
             {
                 string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
