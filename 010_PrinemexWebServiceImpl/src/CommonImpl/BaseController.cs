@@ -210,6 +210,11 @@ namespace Prinemex.WebService.Common.Impl
                             }
                         }
                     }
+
+                    if (parameter.Item.Entity == Entity.Directory)
+                    {
+                        ret = ItemResponseContainerBase<ItemResponseContainer>.CreateResponseContainer(dir); // the last directory
+                    }
                 }
                 catch (System.Exception ex)
                 {
