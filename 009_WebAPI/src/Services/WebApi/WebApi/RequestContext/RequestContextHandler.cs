@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using System.Threading.Tasks;
 using Prinemex.WebService.Context;
@@ -30,6 +31,11 @@ namespace Prinemex.WebService.WebAPI.RequestContext
         /// <returns>The response.</returns>
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
+            // Each request starts without the identifiers of the request and authentication contexts, as under IIS:
+            // Mono's ASP.NET lets the logical call context of the application's start flow into every request.
+            CallContext.FreeNamedDataSlot("##RequestContextIdentifier##");
+            CallContext.FreeNamedDataSlot("##AuthenticationContextIdentifier##");
+
             IRequestContext requestContext = Context.Impl.RequestContext.Current;
 
             try
