@@ -93,7 +93,8 @@ namespace Prinemex.WebService.Connection.Impl
                 return;
             }
 
-            if (authenticationContext.AuthenticationMode == EAuthenticationModes.Oidc)
+            if (authenticationContext.AuthenticationMode == EAuthenticationModes.Oidc ||
+                authenticationContext.AuthenticationMode == EAuthenticationModes.Windows)
             {
                 if (authenticationContext is IAuthenticationContext2 authenticationContext2)
                 {
@@ -109,6 +110,11 @@ namespace Prinemex.WebService.Connection.Impl
                 {
                     this.Login(authenticationContext.IdentityToken, authenticationContext.PrinemexServer);
                 }
+            }
+            else if (authenticationContext.AuthenticationMode == EAuthenticationModes.WindowsIdentity ||
+                     authenticationContext.AuthenticationMode == EAuthenticationModes.Anonymous)
+            { // the service's own login (and anonymous access) with the process's windows identity.
+                this.Login((authenticationContext as IAuthenticationContext2)?.Identity as WindowsIdentity ?? WindowsIdentity.GetCurrent(), authenticationContext.PrinemexServer);
             }
             else if (authenticationContext.LoginCredentials != null &&
                      !string.IsNullOrEmpty(authenticationContext.LoginCredentials.Name) &&
