@@ -25,6 +25,7 @@ namespace Prinemex.WebService.Attributes
         DateTime = 8,
         [EnumMember]
         Date = 9,
+        [EnumMember]
         Time = 10,
         [EnumMember]
         Decimal = 11,
