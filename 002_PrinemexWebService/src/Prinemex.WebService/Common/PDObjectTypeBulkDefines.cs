@@ -11,7 +11,7 @@ namespace Prinemex.WebService.Common
 	public const Int32 varCount_TabPage = 8;
 	public const Int32 varCount_AttributeViewInfo = 34;
 	public const Int32 varCount_ChoiceList = 9;
-	public const Int32 varCount_WMMenu = 12;
+	public const Int32 varCount_WMMenu = 13;
 
 	// Size of the relations container parts
 	public const Int32 relationCount_Attribute = 0;
