@@ -14,6 +14,7 @@ namespace Prinemex.WebService.Binary.DTO.Impl
 		/// </summary>
 		/// <param name="parameter">Defines the document item containing the id of the document which should be downloaded.</param>
 		/// <returns>A download document response container.</returns>
+		[OperationContract]
 		DownloadDocumentResponseContainerDTO Download(DownloadDocumentDTO parameter);
 
 		/// <summary>
@@ -21,6 +22,7 @@ namespace Prinemex.WebService.Binary.DTO.Impl
 		/// </summary>
 		/// <param name="parameter">Defines the document item with the file content to upload. </param>
 		/// <returns>An upload document response container.</returns>
+		[OperationContract]
 		UploadDocumentResponseContainerDTO Upload(UploadDocumentDTO parameter);
 
 		/// <summary>
@@ -28,6 +30,7 @@ namespace Prinemex.WebService.Binary.DTO.Impl
 		/// </summary>
 		/// <param name="parameter">Defines the document item containing the id of the document to get the size.</param>
 		/// <returns>A getBinarySize response container.</returns>
+		[OperationContract]
 		DocumentResponseContainerDTO GetBinarySize(DocumentItemContainerDTO parameter);
 	}
 }
