@@ -89,6 +89,7 @@ namespace Prinemex.WebService.Directories.DTO.Impl
 		/// </summary>
 		/// <param name="parameter">Defines the parameter of the directory containing the id of the directory to get its sub objects.</param>
 		/// <returns>A one per sub object result of generic Item response containers (a directory responce container or a document response container).</returns>
+		[OperationContract(Name = "GetSubObjects")]
 		Collection<ItemResponseContainerDTO> GetSubObjects(GetSubObjectsDTO parameter);
 
 		/// <summary>
