@@ -15,6 +15,7 @@ namespace Prinemex.WebService.ObjectTypes.DTO.Impl
 		/// </summary>
 		/// <param name="parameter">Defines the object type name.</param>
 		/// <returns>A response container (GetIndexMaskData) containing the data needed to design a index mask for the specified object type.</returns>
+		[OperationContract(Name = "GetIndexMaskData")]
 		IndexMaskDataResponseContainerDTO GetIndexMaskData(GetIndexMaskDataDTO parameter);
 
 		/// <summary>
