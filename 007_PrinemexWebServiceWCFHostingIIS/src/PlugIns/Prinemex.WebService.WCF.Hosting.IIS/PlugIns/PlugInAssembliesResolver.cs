@@ -32,7 +32,19 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
       if (dllFiles == null || dllFiles.Length == 0) return PlugInAssemblies;
       foreach (var file in dllFiles)
       {
-          var assembly = Assembly.LoadFrom(file.FullName);
+          Assembly assembly;
+          try
+          {
+            assembly = Assembly.LoadFrom(file.FullName);
+          }
+          catch (BadImageFormatException)
+          {
+            continue;
+          }
+          catch (FileLoadException)
+          {
+            continue;
+          }
         if (assembly != null) PlugInAssemblies.Add(assembly);
       }
       return PlugInAssemblies;
