@@ -50,6 +50,8 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
                         }
                     }
                 }
+                ServiceInitialization.Logger.Write("Can not load prinemex Web Service WCF-PlugIns: " + tlEx.Message, LogLevel.Warning);
+                WindowsEventLogger.WriteEventLog("Can not load prinemex Web Service WCF-PlugIns: " + tlEx.Message, System.Diagnostics.EventLogEntryType.Error);
             }
             catch (Exception exc)
             {
