@@ -93,6 +93,8 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
           serviceType));
         return;
       }
+      var httpsMexAdded = false;
+      var tcpMexAdded = false;
       foreach (ContractDescription contract in ImplementedContracts.Values)
       {
         foreach (Uri address in baseAddresses)
@@ -111,8 +113,9 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
               InitEndpointBehaviors(endpoint);
               AddServiceEndpoint(endpoint);
 
-              if (provider.ServiceEndpointSettings.ExposeMetadata)
+              if (provider.ServiceEndpointSettings.ExposeMetadata && !httpsMexAdded)
               {
+                httpsMexAdded = true;
                 AddServiceEndpoint(ServiceMetadataBehavior.MexContractName,
                   MetadataExchangeBindings.CreateMexHttpBinding(),
                   "mex");
@@ -131,8 +134,9 @@ namespace Prinemex.WebService.WCF.Hosting.IIS.PlugIns
               };
               InitEndpointBehaviors(endpoint);
               AddServiceEndpoint(endpoint);
-              if (provider.ServiceEndpointSettings.ExposeMetadata)
+              if (provider.ServiceEndpointSettings.ExposeMetadata && !tcpMexAdded)
               {
+                tcpMexAdded = true;
                 AddServiceEndpoint("IMetadataExchange",
                   MetadataExchangeBindings.CreateMexTcpBinding(), "tmex");
               }
