@@ -478,6 +478,15 @@ namespace Prinemex.WebService.WebAPI.Controllers
             catch (Exception ex)
             {
                 Global.Logger.WriteError(ex);
+
+                WebServiceException wEx = ex as WebServiceException;
+                if (wEx != null)
+                {
+                    return WebApiResponseHelper.CreateErrorResponse(this.Request, wEx);
+                }
+
+                response = WebApiResponseHelper.CreateErrorResponse(this.Request, HttpStatusCode.InternalServerError, ex.Message,
+                    -1, ErrorType.None);
             }
             return response;
         }
