@@ -127,7 +127,7 @@ namespace Prinemex.WebService.WebAPI.Binary
                 {
                     int chunkSize = 10000;
                     byte[] buffer = new byte[chunkSize];
-                    long dataToRead = fileSize.Value;
+                    long dataToRead = fileSize ?? long.MaxValue;
                     int bytesRead = 0;
                     while (dataToRead > 0)
                     {
