@@ -676,7 +676,9 @@ namespace Prinemex.WebService.WebAPI
       {
          if (HttpContext.Current.Request.HttpMethod.ToLower() == "options")
          {
-            HttpContext.Current.Response.AddHeader("Access-Control-Allow-Origin", "*");
+            var origin = HttpContext.Current.Request.Headers["Origin"];
+            HttpContext.Current.Response.AddHeader("Access-Control-Allow-Origin", string.IsNullOrEmpty(origin) ? "*" : origin);
+            HttpContext.Current.Response.AddHeader("Vary", "Origin");
             HttpContext.Current.Response.AddHeader("Access-Control-Allow-Methods", "GET, POST, PUT, DELETE");
             if (string.IsNullOrEmpty(HttpContext.Current.Response.Headers["Access-Control-Allow-Credentials"]))
             {
