@@ -235,6 +235,11 @@ namespace Prinemex.WebService.Members.Impl
 
                     result = GetGroupsDictionary(GroupFlags.None);
                     UpdateGroupsCache(result);
+
+                    if (filter != null && result.ContainsKey(filter.Id))
+                    {
+                        return new Dictionary<long, IMember>() { { filter.Id, result[filter.Id] } };
+                    }
                 }
             }
 
@@ -403,6 +408,11 @@ namespace Prinemex.WebService.Members.Impl
 
                     result = GetUsersDictionary(getUsersParameter);
                     UpdateUsersCache(result);
+
+                    if (filter != null && result.ContainsKey(filter.Id))
+                    {
+                        return new Dictionary<long, IMember>() { { filter.Id, result[filter.Id] } };
+                    }
                 }
             }
 
@@ -821,7 +831,7 @@ namespace Prinemex.WebService.Members.Impl
                 catch (Exception e)
                 {
                     // Exception from HRESULT: 0x86140005 (E_WD_INVALID_MEMBER).
-                    if (e.HResult != -2147215979)
+                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != -2147215979)
                     {
                         throw;
                     }
@@ -924,7 +934,7 @@ namespace Prinemex.WebService.Members.Impl
                 catch (Exception e)
                 {
                     // Exception from HRESULT: 0x86140005 (E_WD_INVALID_MEMBER).
-                    if (e.HResult != -2147215979)
+                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != -2147215979)
                     {
                         throw;
                     }
