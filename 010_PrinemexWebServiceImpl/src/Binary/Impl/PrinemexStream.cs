@@ -51,11 +51,16 @@ namespace Prinemex.WebService.Binary.Impl
     {
       int returnValue = 0;
 
-      var streamContent = (byte[])this.stream.Read(buffer.Length);
+      if (count == 0)
+      {
+        return returnValue;
+      }
+
+      var streamContent = (byte[])this.stream.Read(count);
 
       if (streamContent != null && streamContent.Length > 0)
       {
-        Array.Copy(streamContent, buffer, streamContent.Length);
+        Array.Copy(streamContent, 0, buffer, offset, streamContent.Length);
         returnValue = streamContent.Length;
       }
       else
