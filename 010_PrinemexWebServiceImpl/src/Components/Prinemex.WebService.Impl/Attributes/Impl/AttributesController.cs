@@ -179,9 +179,12 @@ namespace Prinemex.WebService.Attributes.Impl
             TryFillAttributesCachesForLanguage(RequestContextLCID);
 
             var usedColumn = column;
-            if (attributeNameColumnMappingCache.ContainsKey(usedColumn))
+            lock (attributesCacheLockObj)
             {
-                usedColumn = attributeNameColumnMappingCache[usedColumn];
+                if (attributeNameColumnMappingCache.ContainsKey(usedColumn))
+                {
+                    usedColumn = attributeNameColumnMappingCache[usedColumn];
+                }
             }
 
             if (SystemAttributes.ContainsKey(usedColumn))
@@ -396,7 +399,7 @@ namespace Prinemex.WebService.Attributes.Impl
             // on the first call only all attributes will be stored in cache
             if (attributes == null)
             {
-                attributes = new Dictionary<string, Tuple<string, int>>();
+                var loadedAttributes = new Dictionary<string, Tuple<string, int>>();
 
                 using (PrinemexConnection connection = PrinemexConnectionManager.GetPrinemexConnection())
                 {
@@ -409,12 +412,14 @@ namespace Prinemex.WebService.Attributes.Impl
                         string szColumnName = Convert.ToString(values.GetValue(0, i));
                         object szAttrName = values.GetValue(1, i);
                         object dwAttrFlags = values.GetValue(2, i);
-                        if (!attributes.ContainsKey(szColumnName))
+                        if (!loadedAttributes.ContainsKey(szColumnName))
                         {
-                            attributes.Add(szColumnName, new Tuple<string, int>(Convert.ToString(szAttrName), Convert.ToInt32(dwAttrFlags)));
+                            loadedAttributes.Add(szColumnName, new Tuple<string, int>(Convert.ToString(szAttrName), Convert.ToInt32(dwAttrFlags)));
                         }
                     }
                 }
+
+                attributes = loadedAttributes;
             }
 
             if (attributes.ContainsKey(attribute))
