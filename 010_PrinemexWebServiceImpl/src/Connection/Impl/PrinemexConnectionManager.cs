@@ -92,7 +92,7 @@ namespace Prinemex.WebService.Connection.Impl
       {
         RequestContext.Current.RequestConnection = null;
 
-        if (connection.IsCacheable && !prinemexConnectionPoolProvider.TryPutConnectionIntoPool(authContext, connection))
+        if (!connection.IsCacheable || !prinemexConnectionPoolProvider.TryPutConnectionIntoPool(authContext, connection))
         {
           connection.Release();
         }
@@ -106,7 +106,7 @@ namespace Prinemex.WebService.Connection.Impl
         {
           requestContext.RequestWorkflowConnection = null;
 
-          if (workflowConnection.IsCacheable && !workflowConnectionPoolProvider.TryPutConnectionIntoPool(authContext, workflowConnection))
+          if (!workflowConnection.IsCacheable || !workflowConnectionPoolProvider.TryPutConnectionIntoPool(authContext, workflowConnection))
           {
             workflowConnection.Release();
           }
@@ -149,7 +149,18 @@ namespace Prinemex.WebService.Connection.Impl
 
       try
       {
-        return GetPrinemexConnection(authContext);
+        var connectionPool = prinemexConnectionPoolProvider.GetConnectionPool(authContext.LoginCredentials);
+        if (connectionPool == null)
+        {
+          return null;
+        }
+        var connectionPoolRetrieveOptions = new ConnectionPoolRetrieveOptions() { CreateNew = true, LCID = RequestContext.Current.LCID };
+        var connection = connectionPool.GetObject(connectionPoolRetrieveOptions) as PrinemexConnection;
+        if (connection != null)
+        {
+          TryLoginConnection(connection, authContext, connectionPoolRetrieveOptions.LCID);
+        }
+        return connection;
       }
       catch (Exception ex)
       {
