@@ -19,6 +19,7 @@ namespace Prinemex.WebService.Documents.Impl
 
         #region IMoveDocumentParameter Members
 
+        [DataMember()]
         public MoveDocumentFlags Flags
         {
             get;
