@@ -13,12 +13,14 @@ namespace Prinemex.WebService.Documents.Impl
     {
         #region IUploadParameter members
         [DataMember(IsRequired = true, Order = 2)]
+        [MessageHeader(MustUnderstand = true)]
         public Prinemex.WebService.Documents.UploadFlags Flags
         {
             get;
             set;
         }
 
+        [MessageBodyMember(Order = 1)]
         public Stream Stream { get; set; }
 
         public override string ToString()
