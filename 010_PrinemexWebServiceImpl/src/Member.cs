@@ -93,12 +93,9 @@ namespace Prinemex.WebService.Members.Impl
 
         public override int GetHashCode()
         {
-            var hash1 = this.MemberType.GetHashCode();
-            var hash2 = this.Id.GetHashCode();
-            var hash3 = this.Domain == null ? 0 : this.Domain.GetHashCode();
-            var hash4 = this.Name == null ? 0 : this.Name.GetHashCode();
-
-            return hash1 ^ hash2 ^ hash3 ^ hash4;
+            // Equals matches on id alone or on type, domain and name, so no field
+            // can take part in the hash without breaking hashed lookups.
+            return 0;
         }
 
         #region ICloneable Members
