@@ -585,6 +585,8 @@ namespace Prinemex.WebService.Directories.Impl
                               result.Add(itemResponseContainerSub);
                            }
                         }
+
+                        wsObjectsForWithFolders.Clear();
                      }
                   }
                }
