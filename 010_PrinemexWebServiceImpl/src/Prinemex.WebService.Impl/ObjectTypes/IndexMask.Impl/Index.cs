@@ -35,6 +35,7 @@ namespace Prinemex.WebService.ObjectTypes.IndexMask.Impl
                 }
                 return string.Empty;
             }
+            private set { }
         }
 
         private WSValueType valueType;
