@@ -26,7 +26,7 @@ namespace Prinemex.WebService.Rights.Impl
                 // => 2 = (Write / Delete) und (Create / Overwrite)
 
                 // Alle Flags entfernen, welche hier zusammengezogen werden sollen:
-                returnValue -= (WSAccessRights)(FileRights.Write | FileRights.Create | FileRights.Overwrite | FileRights.Delete);
+                returnValue &= ~(WSAccessRights)(FileRights.Write | FileRights.Create | FileRights.Overwrite | FileRights.Delete);
 
                 // => 2 = (Write / Delete) und (Create / Overwrite)
                 returnValue |= WSAccessRights.Write;
