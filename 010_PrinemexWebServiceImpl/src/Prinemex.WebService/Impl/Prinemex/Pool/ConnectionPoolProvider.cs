@@ -77,9 +77,12 @@ namespace Prinemex.WebService.Connection.Impl
 
             string downLevelLogonName = loginData.GetDownLevelLogonName();
 
-            if (this.connectionPoolCache.ContainsKey(downLevelLogonName))
+            lock (cacheLockObj)
             {
-                result.AddRange(this.connectionPoolCache[downLevelLogonName].Values);
+                if (this.connectionPoolCache.ContainsKey(downLevelLogonName))
+                {
+                    result.AddRange(this.connectionPoolCache[downLevelLogonName].Values);
+                }
             }
 
             return result;
@@ -126,7 +129,10 @@ namespace Prinemex.WebService.Connection.Impl
                 }
             }
 
-            return this.connectionPoolCache[downLevelLogonName][connectionKey];
+            lock (cacheLockObj)
+            {
+                return this.connectionPoolCache[downLevelLogonName][connectionKey];
+            }
         }
 
         /// <summary>
@@ -175,7 +181,11 @@ namespace Prinemex.WebService.Connection.Impl
                 }
             }
 
-            ConnectionPool<T> connectionPool = this.connectionPoolCache[downLevelLogonName][connectionKey];
+            ConnectionPool<T> connectionPool;
+            lock (cacheLockObj)
+            {
+                connectionPool = this.connectionPoolCache[downLevelLogonName][connectionKey];
+            }
 
             if (connectionPool != null)
             {
@@ -214,10 +224,13 @@ namespace Prinemex.WebService.Connection.Impl
 
             var conncectionKey = this.CreateConnectionKey(authenticationContext.LoginCredentials);
 
-            if (this.ConnectionPoolExists(downLevelLogonName, conncectionKey))
+            lock (cacheLockObj)
             {
-                this.connectionPoolCache[downLevelLogonName][conncectionKey].PutObject(connection);
-                return true;
+                if (this.ConnectionPoolExists(downLevelLogonName, conncectionKey))
+                {
+                    this.connectionPoolCache[downLevelLogonName][conncectionKey].PutObject(connection);
+                    return true;
+                }
             }
 
             return false;
@@ -250,9 +263,12 @@ namespace Prinemex.WebService.Connection.Impl
                 throw new ArgumentException($"'{nameof(connectionKey)}' cannot be null or whitespace", nameof(connectionKey));
             }
 
-            return
-                this.connectionPoolCache.ContainsKey(userKey) &&
-                this.connectionPoolCache[userKey].ContainsKey(connectionKey);
+            lock (cacheLockObj)
+            {
+                return
+                    this.connectionPoolCache.ContainsKey(userKey) &&
+                    this.connectionPoolCache[userKey].ContainsKey(connectionKey);
+            }
         }
 
         /// <summary>
