@@ -510,7 +510,7 @@ namespace Prinemex.WebService.Objects.Impl
         if (prinemexObjectType == null)
           Exceptions.ObjectNotFoundException(objectType);
 
-        if (prinemexObject.aObjectType != null && (prinemexObject.aObjectType as PRINEMEXLib.IWMObject).aName != prinemexObjectType.aName)
+        if (prinemexObject.aObjectType == null || (prinemexObject.aObjectType as PRINEMEXLib.IWMObject).aName != prinemexObjectType.aName)
         {
           if (prinemexObject.aTypeChangeable)
           {
