@@ -71,7 +71,7 @@ namespace Prinemex.WebService.Objects.Impl
         if (value == "\\")
         {
           Location = @"\";
-          Name = @"\";
+          Name = string.Empty;
           return;
         }
 
