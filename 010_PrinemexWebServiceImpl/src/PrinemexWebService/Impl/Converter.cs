@@ -562,7 +562,7 @@ namespace Prinemex.WebService.Common.Impl
 
                 for(int i = 0; i < length;i++)
                 {
-                    ret.SetValue(Converter.ConvertValue(elementType, inArray.GetValue(i), defaultValue, null), i);
+                    ret.SetValue(Converter.ConvertValue(elementType, inArray.GetValue(i), (object)defaultValue is Array ? null : (object)defaultValue, null), i);
                 }
 
                 return (ResultType)(object)ret;
@@ -627,7 +627,7 @@ namespace Prinemex.WebService.Common.Impl
 
                 for (int i = 0; i < length; i++)
                 {
-                    ret.SetValue(Converter.ConvertValue(elementType, inArray.GetValue(i), defaultValue, null), i);
+                    ret.SetValue(Converter.ConvertValue(elementType, inArray.GetValue(i), defaultValue is Array ? null : defaultValue, null), i);
                 }
 
                 return (object)ret;
@@ -712,7 +712,7 @@ namespace Prinemex.WebService.Common.Impl
                         return parsedDate.LocalDateTime;
                     }
 
-                    return null;
+                    return defaultValue;
                     
                 }
 
