@@ -291,11 +291,11 @@ namespace Prinemex.WebService.Search.Impl
       {
         //return from cache if possible
         var cachedResult = GetFromCache(offset, amount);
-        if (cachedResult != null)
+        if (cachedResult != null && (cachedResult.Count > 0 || wmObjects == null))
           return cachedResult;
       }
 
-      return ExtractAsyncSearchValues(amount);
+      return ExtractAsyncSearchValues(amount, offset);
     }
 
     public Collection<IWSObject> ExtractAsyncSearchResults()
@@ -390,6 +390,11 @@ namespace Prinemex.WebService.Search.Impl
 
     public Collection<IWSObject> ExtractAsyncSearchValues(int amount)
     {
+      return ExtractAsyncSearchValues(amount, 0);
+    }
+
+    private Collection<IWSObject> ExtractAsyncSearchValues(int amount, int offset)
+    {
       Collection<IWSObject> searchResult = new Collection<IWSObject>();
 
       //loop to get results from collection. The collection can receive results by prinemex blockwise with up to 10000 at once.
@@ -408,7 +413,7 @@ namespace Prinemex.WebService.Search.Impl
 
         try
         {
-          values = (object[,])wmObjects.GetValues(curBlockAmount, iBlock * 10000, searchColumns.ToArray());
+          values = (object[,])wmObjects.GetValues(curBlockAmount, offset + iBlock * 10000, searchColumns.ToArray());
 
           if (values == null)
             stopExtract = true;
@@ -935,11 +940,12 @@ namespace Prinemex.WebService.Search.Impl
     {
       if (this.useLimit)
       {
-        this.SearchResult.HasMoreResults = (this.SearchResult.Result.Count > this.originalLimit);
+        this.SearchResult.HasMoreResults = (this.SearchResult.Count > this.originalLimit);
 
         if (this.SearchResult.HasMoreResults)
         {
-          this.SearchResult.Result.RemoveAt(this.SearchResult.Result.Count - 1);
+          if (this.SearchResult.Result != null && this.SearchResult.Result.Count > this.originalLimit)
+            this.SearchResult.Result.RemoveAt(this.SearchResult.Result.Count - 1);
 
           this.SearchResult.Count--;
         }
