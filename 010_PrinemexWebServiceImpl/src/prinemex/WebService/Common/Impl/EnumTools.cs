@@ -38,9 +38,9 @@ namespace Prinemex.WebService.Common.Impl
 
             dynamic dynValue = Enum.GetValues(enumType).Cast<object>().Aggregate((e1, e2) => Or((dynamic)e1, (dynamic)e2));
 
-            dynValue = And(dynValue, (dynamic)value);
+            dynValue = And(dynValue, (dynamic)Enum.ToObject(enumType, value));
 
-            return Equal((dynamic)dynValue, (dynamic)value);
+            return Equal((dynamic)dynValue, (dynamic)Enum.ToObject(enumType, value));
         }
 
         private static bool Equal(Enum a, Enum b)
