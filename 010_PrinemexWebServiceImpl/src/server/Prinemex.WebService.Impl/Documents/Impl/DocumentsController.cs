@@ -1524,11 +1524,12 @@ namespace Prinemex.WebService.Documents.Impl
             }
             else
             {
+                Task creationTask = null;
                 try
                 {
                     if (!htmlPreviewLockObjects.ContainsKey(currentDocumentIdentifier))
                     {
-                        lock (currentDocumentIdentifier + "_lock")
+                        lock (htmlPreviewLockObjects)
                         {
                             if (!htmlPreviewLockObjects.ContainsKey(currentDocumentIdentifier))
                             {
@@ -1538,7 +1539,12 @@ namespace Prinemex.WebService.Documents.Impl
                                 if (parameterWithSyncCreationSupport != null)
                                 {
                                     // Just fire and forget, no awaiting here!
-                                    this.CreateHtmlPreview(parameterWithSyncCreationSupport, htmlPreviewPath, targetFileName, prinemexObject);
+                                    creationTask = this.CreateHtmlPreview(parameterWithSyncCreationSupport, htmlPreviewPath, targetFileName, prinemexObject);
+                                    creationTask.ContinueWith(t =>
+                                    {
+                                        object removedLockObject;
+                                        htmlPreviewLockObjects.TryRemove(currentDocumentIdentifier, out removedLockObject);
+                                    });
                                 }
                             }
                         }
@@ -1546,8 +1552,8 @@ namespace Prinemex.WebService.Documents.Impl
                 }
                 finally
                 {
-                    // Always proceed to remove the lock object from the concurrent dictionary!
-                    if (htmlPreviewLockObjects != null)
+                    // Remove the lock object from the concurrent dictionary, unless the started creation task removes it on completion!
+                    if (htmlPreviewLockObjects != null && creationTask == null)
                     {
                         object outLockObject;
                         htmlPreviewLockObjects.TryRemove(currentDocumentIdentifier, out outLockObject);
@@ -1752,8 +1758,8 @@ namespace Prinemex.WebService.Documents.Impl
                         Arguments = arguments,
                         WindowStyle = ProcessWindowStyle.Hidden,
                         UseShellExecute = false,
-                        RedirectStandardOutput = true,
-                        RedirectStandardError = true
+                        RedirectStandardOutput = ServiceContext.LogLevel >= LogLevel.Debug,
+                        RedirectStandardError = ServiceContext.LogLevel >= LogLevel.Debug
                     },
                     EnableRaisingEvents = true,
                 };
