@@ -145,7 +145,8 @@ namespace Prinemex.WebService.Impl.Context
 				this.windowsImpersonationContext.Undo();
 			}
 
-			if (this.token != IntPtr.Zero)
+			if (this.token != IntPtr.Zero &&
+				this.authenticationContext.AuthenticationMode != EAuthenticationModes.NTLMPassthrough)
 			{
 				CloseHandle(this.token);
 			}
