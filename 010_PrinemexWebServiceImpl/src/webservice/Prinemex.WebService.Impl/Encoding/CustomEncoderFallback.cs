@@ -55,9 +55,10 @@ namespace Prinemex.WebService.Impl.Encoding
 
 		public override bool MovePrevious()
 		{
-			if (this.count >= -1)
+			if (this.charsToReturn != null && this.index < this.charsToReturn.Length - 1)
 			{
-				this.count++;
+				this.index++;
+				this.count = this.index + 1;
 
 				return true;
 			}
@@ -82,6 +83,7 @@ namespace Prinemex.WebService.Impl.Encoding
 		{
 			this.count = -1;
 			this.index = -1;
+			this.charsToReturn = null;
 		}
 	}
 }
