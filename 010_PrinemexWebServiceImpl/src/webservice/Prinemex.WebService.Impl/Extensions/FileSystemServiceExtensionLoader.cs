@@ -99,6 +99,7 @@ namespace Prinemex.WebService.Impl.Extensions
                     return Task.FromResult<IEnumerable<Assembly>>(this.extensionAssemblies);
                 }
 
+                var loadedAssemblies = new List<Assembly>();
                 var fileInfoArray = extensionsRootDirectoryInfo.GetFiles("*.dll", SearchOption.AllDirectories);
 
                 if (fileInfoArray != null
@@ -112,7 +113,7 @@ namespace Prinemex.WebService.Impl.Extensions
 
                             if (extensionAssembly != null)
                             {
-                                this.extensionAssemblies.Add(extensionAssembly);
+                                loadedAssemblies.Add(extensionAssembly);
                             }
                         }
                         catch (Exception ex)
@@ -122,6 +123,7 @@ namespace Prinemex.WebService.Impl.Extensions
                     }
                 }
 
+                this.extensionAssemblies.AddRange(loadedAssemblies);
 				return Task.FromResult<IEnumerable<Assembly>>(this.extensionAssemblies);
             }
         }
