@@ -193,41 +193,41 @@ namespace Prinemex.WebService.Search.Impl
             switch(searchCondition.SearchOperator)
             {
                 case SearchOperator.Range:
+                case SearchOperator.EqualTo:
                     greaterEqualCondition.aValue = lowerRange;
                     greaterEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmGE;
                     greaterEqualCondition.aWMSearchRelation = PRINEMEXLib.WMSearchRelation.wmAnd;
-                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets++;
+                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets + 1;
                     greaterEqualCondition.aRightBrackets = 0;
 
                     lowerEqualCondition.aValue = higherRange;
                     lowerEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmLE;
                     lowerEqualCondition.aWMSearchRelation = searchCondition.SearchRelation.SearchRelationToWMSearchRelation();
                     lowerEqualCondition.aLeftBrackets = 0;
-                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets++;
+                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets + 1;
 
                     searchConditions.Add(greaterEqualCondition);
                     searchConditions.Add(lowerEqualCondition);
                     break;
-                case SearchOperator.EqualTo:
                 case SearchOperator.RangeExclusive:
                     greaterEqualCondition.aValue = lowerRange;
                     greaterEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmGT;
                     greaterEqualCondition.aWMSearchRelation = PRINEMEXLib.WMSearchRelation.wmAnd;
-                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets++;
+                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets + 1;
                     greaterEqualCondition.aRightBrackets = 0;
 
                     lowerEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmLT;
                     lowerEqualCondition.aValue = higherRange;
                     lowerEqualCondition.aWMSearchRelation = searchCondition.SearchRelation.SearchRelationToWMSearchRelation();
                     lowerEqualCondition.aLeftBrackets = 0;
-                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets++;
+                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets + 1;
 
                     searchConditions.Add(greaterEqualCondition);
                     searchConditions.Add(lowerEqualCondition);
                     break;
                 case SearchOperator.LessThan:
                 case SearchOperator.LessThanOrEqualTo:
-                    greaterEqualCondition.aValue = lowerRange;
+                    greaterEqualCondition.aValue = searchCondition.SearchOperator == SearchOperator.LessThanOrEqualTo ? higherRange : lowerRange;
                     greaterEqualCondition.aWMSearchOperator = searchCondition.SearchOperator.SearchOperatorToWMSearchOperator();
                     greaterEqualCondition.aWMSearchRelation = searchCondition.SearchRelation.SearchRelationToWMSearchRelation();
                     greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets;
@@ -237,7 +237,7 @@ namespace Prinemex.WebService.Search.Impl
                     break;
                 case SearchOperator.GreaterThan:
                 case SearchOperator.GreaterThanOrEqualTo:
-                    greaterEqualCondition.aValue = higherRange;
+                    greaterEqualCondition.aValue = searchCondition.SearchOperator == SearchOperator.GreaterThanOrEqualTo ? lowerRange : higherRange;
                     greaterEqualCondition.aWMSearchOperator = searchCondition.SearchOperator.SearchOperatorToWMSearchOperator();
                     greaterEqualCondition.aWMSearchRelation = searchCondition.SearchRelation.SearchRelationToWMSearchRelation();
                     greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets;
@@ -249,12 +249,13 @@ namespace Prinemex.WebService.Search.Impl
                     greaterEqualCondition.aValue = lowerRange;
                     greaterEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmLE;
                     greaterEqualCondition.aWMSearchRelation = PRINEMEXLib.WMSearchRelation.wmOr;
-                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets++;
+                    greaterEqualCondition.aLeftBrackets = searchCondition.LeftBrackets + 1;
+                    greaterEqualCondition.aRightBrackets = 0;
 
                     lowerEqualCondition.aValue = higherRange;
                     lowerEqualCondition.aWMSearchOperator = PRINEMEXLib.WMSearchOperator.wmGE;
                     lowerEqualCondition.aWMSearchRelation = searchCondition.SearchRelation.SearchRelationToWMSearchRelation();
-                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets++;
+                    lowerEqualCondition.aRightBrackets = searchCondition.RightBrackets + 1;
 
                     searchConditions.Add(greaterEqualCondition);
                     searchConditions.Add(lowerEqualCondition);
