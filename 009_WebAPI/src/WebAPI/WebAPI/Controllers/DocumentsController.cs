@@ -494,6 +494,14 @@ namespace Prinemex.WebService.WebAPI.Controllers
             catch (Exception ex)
             {
                 Global.Logger.WriteError(ex);
+                if (ex is WebServiceException)
+                {
+                    response = WebApiResponseHelper.CreateErrorResponse(Request, ex as WebServiceException);
+                }
+                else
+                {
+                    response = WebApiResponseHelper.CreateErrorResponse(Request, ex, ErrorCodes.InternalError);
+                }
             }
 
             return response;
