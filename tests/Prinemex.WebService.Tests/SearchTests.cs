@@ -67,6 +67,15 @@ namespace Prinemex.WebService.Tests
             Assert.False((bool)JObject.Parse(SiteFixture.Body(site.PostJson("search/DisposeSearch", "{\"ResultId\":\"" + id + "\"}")))["HasErrors"]);
             var gone = JObject.Parse(SiteFixture.Body(site.PostJson("search/GetResult", "{\"SearchId\":\"" + id + "\",\"Amount\":2,\"Offset\":0}")));
             Assert.Equal(JTokenType.Object, gone["Error"].Type);
+
+            // exact result count: the pages are read from the server's result, nothing is cached before
+            string exactId = (string)JObject.Parse(SiteFixture.Body(site.PostJson("search/Search", Query(18, "Q2"))))["ResultId"];
+            var exact = JObject.Parse(SiteFixture.Body(site.PostJson("search/GetResult", "{\"SearchId\":\"" + exactId + "\",\"Amount\":2,\"Offset\":0}")));
+            Assert.Equal(new[] { "Q2-b.txt", "Q2-a.txt" }, Names(exact));
+
+            var limited = JObject.Parse(SiteFixture.Body(site.PostJson("search/Search", Query(2, "Q2").Replace("{\"Mode\":2", "{\"Mode\":2,\"Limit\":2"))));
+            Assert.Equal(2, (int)limited["Count"]);
+            Assert.True((bool)limited["HasMoreResults"]);
         }
 
         [Fact]

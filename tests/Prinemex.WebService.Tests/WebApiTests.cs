@@ -103,6 +103,7 @@ namespace Prinemex.WebService.Tests
 
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Contains("POST", string.Join(",", response.Headers.GetValues("Access-Control-Allow-Methods")));
+            Assert.Equal("http://example.org", string.Join(",", response.Headers.GetValues("Access-Control-Allow-Origin")));
         }
 
         [Fact]
