@@ -1,4 +1,4 @@
-// An example plug-in of the Prinemex web service (J15): the Web API loads every assembly under PLUGIN_PATH at start,
+// An example plug-in of the Prinemex web service: the Web API loads every assembly under PLUGIN_PATH at start,
 // runs its IServiceRegistrator and IMappingConfiguration, and maps the routes of its PlugInBaseController behind the
 // same authentication chain as the service's own routes.
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>Folders created, browsed, changed and downloaded through the started site (J8, J9).</summary>
+    /// <summary>Folders created, browsed, changed and downloaded through the started site.</summary>
     [Collection("site")]
     public class DirectoriesTests
     {

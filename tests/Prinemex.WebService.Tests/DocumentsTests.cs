@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>Documents, their index values, content, versions and extras through the started site (J10-J12).</summary>
+    /// <summary>Documents, their index values, content, versions and extras through the started site.</summary>
     [Collection("site")]
     public class DocumentsTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>The full-text search value is rewritten for the server's database before the search runs (J13).</summary>
+    /// <summary>The full-text search value is rewritten for the server's database before the search runs.</summary>
     public class FulltextParserTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>Attributes, object types with index masks and choice lists through the started site (J5-J7).</summary>
+    /// <summary>Attributes, object types with index masks and choice lists through the started site.</summary>
     [Collection("site")]
     public class MetadataTests
     {

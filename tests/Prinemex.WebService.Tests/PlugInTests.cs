@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>The example plug-in (examples/ExamplePlugIn), loaded from PLUGIN_PATH at start (J15).</summary>
+    /// <summary>The example plug-in (examples/ExamplePlugIn), loaded from PLUGIN_PATH at start.</summary>
     [Collection("site")]
     public class PlugInTests
     {

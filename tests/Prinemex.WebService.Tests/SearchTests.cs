@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>Searches over documents the test creates, through the started site (J13).</summary>
+    /// <summary>Searches over documents the test creates, through the started site.</summary>
     [Collection("site")]
     public class SearchTests
     {

@@ -29,7 +29,7 @@ using UploadDocumentDTO = Prinemex.WebService.WCF.Contracts.Binary.UploadDocumen
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>Each WCF service of the /wcf site, called through the 005 client proxies (J16), and the example (J17).</summary>
+    /// <summary>Each WCF service of the /wcf site, called through the 005 client proxies, and the example.</summary>
     [Collection("site")]
     public class WcfTests
     {

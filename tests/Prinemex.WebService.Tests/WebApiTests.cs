@@ -9,7 +9,7 @@ namespace Prinemex.WebService.Tests
 {
     /// <summary>
     /// The Web API site started as the README starts it: start-up, system details, sign-in, tokens and the
-    /// request pipeline (J1-J4, J14).
+    /// request pipeline.
     /// </summary>
     [Collection("site")]
     public class WebApiTests
