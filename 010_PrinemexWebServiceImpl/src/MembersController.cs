@@ -8,6 +8,7 @@ using Prinemex.WebService.Connection;
 using System.Diagnostics;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Context;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.Members.Impl
 {
@@ -831,7 +832,7 @@ namespace Prinemex.WebService.Members.Impl
                 catch (Exception e)
                 {
                     // Exception from HRESULT: 0x86140005 (E_WD_INVALID_MEMBER).
-                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != -2147215979)
+                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != HResultConstants.OBJECT_NOT_FOUND)
                     {
                         throw;
                     }
@@ -934,7 +935,7 @@ namespace Prinemex.WebService.Members.Impl
                 catch (Exception e)
                 {
                     // Exception from HRESULT: 0x86140005 (E_WD_INVALID_MEMBER).
-                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != -2147215979)
+                    if (e.HResult != unchecked((int)0x86140005) && e.HResult != HResultConstants.OBJECT_NOT_FOUND)
                     {
                         throw;
                     }

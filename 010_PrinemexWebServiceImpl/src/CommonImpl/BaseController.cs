@@ -182,7 +182,7 @@ namespace Prinemex.WebService.Common.Impl
                             }
                             catch (System.Exception ex)
                             {
-                                if (ex.HResult != -2147215979)
+                                if (ex.HResult != HResultConstants.OBJECT_NOT_FOUND)
                                 {
                                     throw;
                                 }
@@ -198,7 +198,7 @@ namespace Prinemex.WebService.Common.Impl
                             }
                             catch (System.Exception ex)
                             {
-                                if (ex.HResult == -2147215976)
+                                if (ex.HResult == HResultConstants.OBJECT_ALREADY_EXISTS)
                                 {
                                     // this can also happen for multithreaded environment. try to get the object!
                                     dir = Functions.GetDirectory(newPath);

@@ -11,6 +11,7 @@ using Prinemex.WebService.Configuration;
 using Prinemex.WebService.Connection.Impl;
 using Prinemex.WebService.Context.Impl;
 using Prinemex.WebService.Logging;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.WebAPI.Authentication
 {
@@ -45,7 +46,7 @@ namespace Prinemex.WebService.WebAPI.Authentication
           {
             Logger.Write("Authentication (Anonymous): Failed", LogLevel.Debug);
             Logger.WriteError(ex);
-            if (ex.HResult == -2147215988)
+            if (ex.HResult == HResultConstants.MAX_LICENSES_REACHED)
               throw new MaxLicensesReachedException();
             this.UnauthorizeRequest(request, anonymousAccessContext);
             return await base.SendAsync(request, cancellationToken);

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.WebAPI.Authentication
 {
@@ -9,9 +10,9 @@ namespace Prinemex.WebService.WebAPI.Authentication
     {
       if (exception == null)
         return HttpStatusCode.OK;
-      if (exception.HResult == -2147215988)
+      if (exception.HResult == HResultConstants.MAX_LICENSES_REACHED)
         return HttpStatusCode.Forbidden;
-      if (exception.HResult == -2147023570)
+      if (exception.HResult == HResultConstants.UNKNOWN_USERNAME_OR_PASSWORD)
         return HttpStatusCode.Unauthorized;
       return exception.HResult == -2147215992 ? HttpStatusCode.ServiceUnavailable : HttpStatusCode.InternalServerError;
     }
@@ -20,9 +21,9 @@ namespace Prinemex.WebService.WebAPI.Authentication
     {
       if (exception == null)
         return string.Empty;
-      if (exception.HResult == -2147215988)
+      if (exception.HResult == HResultConstants.MAX_LICENSES_REACHED)
         return string.Format("Connection failed: Maximum number of licenses reached.");
-      if (exception.HResult == -2147023570)
+      if (exception.HResult == HResultConstants.UNKNOWN_USERNAME_OR_PASSWORD)
         return string.Format("Connection failed: Invalid user.");
       return exception.HResult == -2147215992 ? string.Format("Connection to the server failed.") : exception.Message;
     }

@@ -10,6 +10,7 @@ using System.Net.Http;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.WebAPI.Authentication
 {
@@ -152,7 +153,7 @@ namespace Prinemex.WebService.WebAPI.Authentication
                                     {
                                         Logger.Write($"Authentication (Windows): Failed", LogLevel.DebugNoramal);
                                         Logger.WriteError(ex);
-                                        if (ex.HResult == -2147215988) // WM_E_LOGIN_LICENSE
+                                        if (ex.HResult == HResultConstants.MAX_LICENSES_REACHED)
                                         {
                                             throw new MaxLicensesReachedException();
                                         }

@@ -7,6 +7,7 @@ using Prinemex.WebService.Impl.Config;
 using Prinemex.WebService.Impl.Workflow;
 using Prinemex.WebService.Logging;
 using Prinemex.WebService.Logging.Impl;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.Connection.Impl
 {
@@ -183,11 +184,11 @@ namespace Prinemex.WebService.Connection.Impl
         return string.Empty;
       }
 
-      if (exception.HResult == -2147215988)
+      if (exception.HResult == HResultConstants.MAX_LICENSES_REACHED)
       {
         return string.Format("Connection failed: Maximum number of licenses reached.");
       }
-      else if (exception.HResult == -2147023570)
+      else if (exception.HResult == HResultConstants.UNKNOWN_USERNAME_OR_PASSWORD)
       {
         return string.Format("Connection failed: Invalid user.");
       }

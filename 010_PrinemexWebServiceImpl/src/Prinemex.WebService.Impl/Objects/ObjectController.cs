@@ -72,7 +72,7 @@ namespace Prinemex.WebService.Objects.Impl
           }
           catch (Exception ex)
           {
-            if (ex.HResult == -2147215979 && ex.Message.ToLower().Contains("getobjectbypath"))
+            if (ex.HResult == HResultConstants.OBJECT_NOT_FOUND && ex.Message.ToLower().Contains("getobjectbypath"))
             {
               GlobalLog.Logger.Write(string.Format("The target directory '{0}' could not be found.", parameter.Item.Location), LogLevel.Error);
             }

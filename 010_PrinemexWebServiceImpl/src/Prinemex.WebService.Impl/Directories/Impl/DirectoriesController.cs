@@ -600,7 +600,7 @@ namespace Prinemex.WebService.Directories.Impl
          catch (Exception exception)
          {
             // Exception "Object was deleted"
-            if (exception.HResult != -2147215969)
+            if (exception.HResult != HResultConstants.NO_OBJECTS)
             {
                GlobalLog.Logger.WriteError(exception);
                result.Add(ItemResponseContainerBase<ItemResponseContainer>.CreateResponseContainer(parameters.Item, exception));

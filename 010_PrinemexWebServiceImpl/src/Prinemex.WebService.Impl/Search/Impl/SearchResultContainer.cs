@@ -120,7 +120,7 @@ namespace Prinemex.WebService.Search.Impl
           }
           catch (Exception ex)
           {
-            if (ex.HResult != -2147467259)
+            if (ex.HResult != HResultConstants.UNKNOWN_ERROR)
               throw;
 
             var sP = searchParameters as ISearchParameters3;
@@ -221,7 +221,7 @@ namespace Prinemex.WebService.Search.Impl
         }
         catch (Exception ex)
         {
-          if (ex.HResult != -2147467259)
+          if (ex.HResult != HResultConstants.UNKNOWN_ERROR)
             throw;
 
           var sP = searchParameters as ISearchParameters3;
@@ -366,7 +366,7 @@ namespace Prinemex.WebService.Search.Impl
           stopExtract = true;
           values = null;
 
-          if (ex.HResult == -2147215969)
+          if (ex.HResult == HResultConstants.NO_OBJECTS)
           {
             CompletelyFetched = true;
 
@@ -423,7 +423,7 @@ namespace Prinemex.WebService.Search.Impl
           stopExtract = true;
           values = null;
 
-          if (ex.HResult == -2147215969)
+          if (ex.HResult == HResultConstants.NO_OBJECTS)
           {
             CompletelyFetched = true;
 
@@ -907,7 +907,7 @@ namespace Prinemex.WebService.Search.Impl
       {
         GlobalLog.Logger.WriteError(ex);
 
-        if (ex.HResult == -2147215972)
+        if (ex.HResult == HResultConstants.INVALID_OBJECT_TYPE)
         {
           SetFailed(ex, ErrorCodes.ObjectNotFound);
         }

@@ -17,6 +17,7 @@ using System.Collections.Concurrent;
 using Prinemex.WebService.Logging.Impl;
 using Prinemex.WebService.Context.Impl;
 using Prinemex.WebService.Logging;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.Search.Impl
 {
@@ -171,7 +172,7 @@ namespace Prinemex.WebService.Search.Impl
                     GlobalLog.Logger.WriteError(e);
 
                     // 0x8004159F If results already fetched
-                    if (e.HResult == -2147215969)
+                    if (e.HResult == HResultConstants.NO_OBJECTS)
                     {
 						string message = string.Format("The search results have already been fetched for ID: '{0}'.", parameters.SearchId);
 

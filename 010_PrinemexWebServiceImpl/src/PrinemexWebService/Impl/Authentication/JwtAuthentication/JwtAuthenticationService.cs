@@ -19,6 +19,7 @@ using Prinemex.WebService.Logging;
 using Prinemex.WebService.Logging.Impl;
 using IdentityModel = System.IdentityModel.Tokens;
 using SecurityClaims = System.Security.Claims;
+using Prinemex.WebService.Common;
 
 namespace Prinemex.WebService.Impl.Authentication.JwtAuthentication
 {
@@ -160,7 +161,7 @@ namespace Prinemex.WebService.Impl.Authentication.JwtAuthentication
             catch (Exception exc)
             {
                 this.logger.WriteError(exc);
-                if (exc.HResult == -2147215988)
+                if (exc.HResult == HResultConstants.MAX_LICENSES_REACHED)
                 {
                     throw new MaxLicensesReachedException();
                 }

@@ -2216,7 +2216,7 @@ namespace Prinemex.WebService.Documents.Impl
                 }
                 else
                 {
-                    var prinemexError = this.webServiceErrorFactory.CreateWebServiceError(-2147215985, parameter.Item);
+                    var prinemexError = this.webServiceErrorFactory.CreateWebServiceError(HResultConstants.OBJECT_ALREADY_LOCKED, parameter.Item);
                     return new HistoryResponseContainer {Error = new Error {Message = prinemexError.Message, ErrorCode = (int) prinemexError.ErrorCode, Type = ErrorType.Warning}};
                 }
             }
