@@ -150,16 +150,11 @@ namespace Prinemex.WebService.Connection.Impl
 
       try
       {
-        var connectionPool = prinemexConnectionPoolProvider.GetConnectionPool(authContext.LoginCredentials);
-        if (connectionPool == null)
-        {
-          return null;
-        }
-        var connectionPoolRetrieveOptions = new ConnectionPoolRetrieveOptions() { CreateNew = true, LCID = RequestContext.Current.LCID };
-        var connection = connectionPool.GetObject(connectionPoolRetrieveOptions) as PrinemexConnection;
+        var lcid = RequestContext.Current.LCID;
+        var connection = GetConnectionFromPool(authContext, lcid);
         if (connection != null)
         {
-          TryLoginConnection(connection, authContext, connectionPoolRetrieveOptions.LCID);
+          TryLoginConnection(connection, authContext, lcid);
         }
         return connection;
       }
@@ -286,13 +281,8 @@ namespace Prinemex.WebService.Connection.Impl
 
       if (prinemexConnection == null)
       {
-        var connectionPool = prinemexConnectionPoolProvider.GetConnectionPool(authContext.LoginCredentials);
-        if (connectionPool != null)
-        {
-          var connectionPoolRetrieveOptions = new ConnectionPoolRetrieveOptions() { CreateNew = true, LCID = LCID };
-          prinemexConnection = connectionPool.GetObject(connectionPoolRetrieveOptions) as PrinemexConnection;
-          RequestContext.Current.RequestConnection = prinemexConnection;
-        }
+        prinemexConnection = GetConnectionFromPool(authContext, LCID);
+        RequestContext.Current.RequestConnection = prinemexConnection;
       }
 
       if (prinemexConnection != null)
@@ -301,6 +291,23 @@ namespace Prinemex.WebService.Connection.Impl
       }
 
       return prinemexConnection;
+    }
+
+    /// <summary>
+    /// Takes a prinemex connection for the user represented by the authentication context out of its connection pool.
+    /// </summary>
+    /// <param name="authContext">The authentication context.</param>
+    /// <param name="lcid">The LCID the connection should have.</param>
+    /// <returns>The pooled or a new connection; null if there is no connection pool.</returns>
+    private static PrinemexConnection GetConnectionFromPool(IAuthenticationContext authContext, int? lcid)
+    {
+      var connectionPool = prinemexConnectionPoolProvider.GetConnectionPool(authContext.LoginCredentials);
+      if (connectionPool == null)
+      {
+        return null;
+      }
+      var connectionPoolRetrieveOptions = new ConnectionPoolRetrieveOptions() { CreateNew = true, LCID = lcid };
+      return connectionPool.GetObject(connectionPoolRetrieveOptions) as PrinemexConnection;
     }
 
     public static void LogoutAllConnections(IAuthenticationContext authenticationContext)
