@@ -129,10 +129,7 @@ namespace Prinemex.WebService.Connection.Impl
                 }
             }
 
-            lock (cacheLockObj)
-            {
-                return this.connectionPoolCache[downLevelLogonName][connectionKey];
-            }
+            return this.FindConnectionPool(downLevelLogonName, connectionKey);
         }
 
         /// <summary>
@@ -181,11 +178,7 @@ namespace Prinemex.WebService.Connection.Impl
                 }
             }
 
-            ConnectionPool<T> connectionPool;
-            lock (cacheLockObj)
-            {
-                connectionPool = this.connectionPoolCache[downLevelLogonName][connectionKey];
-            }
+            ConnectionPool<T> connectionPool = this.FindConnectionPool(downLevelLogonName, connectionKey);
 
             if (connectionPool != null)
             {
@@ -224,13 +217,11 @@ namespace Prinemex.WebService.Connection.Impl
 
             var conncectionKey = this.CreateConnectionKey(authenticationContext.LoginCredentials);
 
-            lock (cacheLockObj)
+            ConnectionPool<T> connectionPool = this.FindConnectionPool(downLevelLogonName, conncectionKey);
+            if (connectionPool != null)
             {
-                if (this.ConnectionPoolExists(downLevelLogonName, conncectionKey))
-                {
-                    this.connectionPoolCache[downLevelLogonName][conncectionKey].PutObject(connection);
-                    return true;
-                }
+                connectionPool.PutObject(connection);
+                return true;
             }
 
             return false;
@@ -263,11 +254,22 @@ namespace Prinemex.WebService.Connection.Impl
                 throw new ArgumentException($"'{nameof(connectionKey)}' cannot be null or whitespace", nameof(connectionKey));
             }
 
+            return this.FindConnectionPool(userKey, connectionKey) != null;
+        }
+
+        /// <summary>
+        /// Looks up the connection pool of a user and connection key under the cache lock.
+        /// </summary>
+        /// <returns>The connection pool, or null if there is none.</returns>
+        private ConnectionPool<T> FindConnectionPool(string userKey, string connectionKey)
+        {
             lock (cacheLockObj)
             {
-                return
-                    this.connectionPoolCache.ContainsKey(userKey) &&
-                    this.connectionPoolCache[userKey].ContainsKey(connectionKey);
+                Dictionary<string, ConnectionPool<T>> userConnectionPools;
+                ConnectionPool<T> connectionPool;
+                return this.connectionPoolCache.TryGetValue(userKey, out userConnectionPools) && userConnectionPools.TryGetValue(connectionKey, out connectionPool)
+                    ? connectionPool
+                    : null;
             }
         }
 
