@@ -1,5 +1,8 @@
 using Prinemex.WebService.Attributes;
 using Prinemex.WebService.Common.Impl;
+using Prinemex.WebService.ObjectTypes;
+using Prinemex.WebService.ObjectTypes.Impl;
+using Prinemex.WebService.Rights;
 using Prinemex.WebService.Search;
 using PRINEMEXLib;
 using Xunit;
@@ -30,6 +33,15 @@ namespace Prinemex.WebService.Tests
 
             Assert.Equal(WMSearchOperator.wmGT, Converter.SearchOperatorToWMSearchOperator(SearchOperator.GreaterThan));
             Assert.Equal(WMSearchRelation.wmOr, Converter.SearchRelationToWMSearchRelation(SearchRelation.Or));
+        }
+
+        [Fact]
+        public void ObjectTypeRightsLetAReaderSeeTheType()
+        {
+            var reader = new ObjectTypeMemberRights();
+            reader.SetRights(WSAccessRights.Read);
+            Assert.Equal(ObjectTypeRights.See, reader.Rights);
+            Assert.True(reader.HasValidRights());
         }
     }
 }

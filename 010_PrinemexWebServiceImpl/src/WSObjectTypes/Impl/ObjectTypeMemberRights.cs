@@ -35,12 +35,12 @@ namespace Prinemex.WebService.ObjectTypes.Impl
       {
         if (accessRights.HasFlag(WSAccessRights.Change))
         {
-          objectTypeRights |= ObjectTypeRights.See;
+          objectTypeRights |= ObjectTypeRights.SeeRights;
         }
 
         if (accessRights.HasFlag(WSAccessRights.Read))
         {
-          objectTypeRights |= ObjectTypeRights.SeeRights;
+          objectTypeRights |= ObjectTypeRights.See;
         }
 
         if (accessRights.HasFlag(WSAccessRights.Insert))
