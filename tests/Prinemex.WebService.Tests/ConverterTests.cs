@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Prinemex.WebService.Tests
 {
-    /// <summary>The conversions between the service's types and the Prinemex server's that index values and searches rest on.</summary>
+    /// <summary>The conversions between the service's types and the Prinemex server's that index values, searches and rights rest on.</summary>
     public class ConverterTests
     {
         [Fact]
